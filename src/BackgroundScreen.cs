@@ -99,7 +99,7 @@ namespace GameStateManagement
             byte fade = TransitionAlpha;
 
             // With blending off, the texture fully overwrites the back buffer.
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
 
             spriteBatch.Draw(backgroundTexture, fullscreen,
                              new Color(fade, fade, fade));

@@ -127,7 +127,7 @@ namespace GameStateManagement
 
             ///////////////////
             //DRAW STUFF ON SCREEN
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
             spriteBatch.Draw(backgroundTexture, backgroundDestination, Color.White);
             spriteBatch.End();
 

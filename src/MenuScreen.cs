@@ -232,7 +232,7 @@ namespace GameStateManagement
             Vector2 titlePos = new Vector2(426f, 80f); //not actually used--default title is empty
             // The origin at half the measured size makes titlePos the centre of the text.
             Vector2 titleOrigin = font.MeasureString(menuTitle) / 2;
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color(192, 192, 192, (int)TransitionAlpha);
             float titleScale = 1.25f;
 
             // The title rises by the squared transition position times 100. At TransitionPosition

@@ -215,7 +215,7 @@ namespace GameStateManagement
 
             Vector2 titlePosition = new Vector2(426, 80);
             // TransitionAlpha fades the title colour in and out with the screen transition.
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color(192, 192, 192, (int)TransitionAlpha);
             const float titleScale = 1.25f;
 
             titlePosition.Y -= transitionOffset * 100;

@@ -134,7 +134,7 @@ namespace GameStateManagement
             // Only need to overlay the image once.
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             // Blending is off, so the image's pixels replace what is under them, alpha included.
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
 
             spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, 1280, 720), Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "PASSWORD: " + password, new Vector2(800, 305), Color.White);

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using GameStateManagement.GraphicsProcessing;
-using Microsoft.Xna.Framework.Storage;
 using System.Collections.Generic;
 using System.Diagnostics;
 
@@ -402,7 +401,7 @@ namespace GameStateManagement
             // inside that range.
             spriteBatch.Draw(blankTexture,
                              new Rectangle(0, 0, viewport.Width, viewport.Height),
-                             new Color(0, 0, 0, (byte)alpha));
+                             new Color((byte)0, (byte)0, (byte)0, (byte)alpha));
 
             spriteBatch.End();
         }
@@ -443,7 +442,7 @@ namespace GameStateManagement
             String filePath = @"Levels/" + fileName;
 
             // I do not know if this will work when the game is installed on an X360.
-            filePath = Path.Combine(StorageContainer.TitleLocation, "Content/" + filePath);
+            filePath = Path.Combine(AppContext.BaseDirectory, "Content/" + filePath);
 
             int numRows, numCells;
             List<String> lines = new List<String>();

@@ -13,6 +13,7 @@ namespace GameStateManagement.Gameplay
         Enemy,           //Collision Type 3
         No_Collision,    //Collision Type 4
         Impassable_To_Player_And_Enemies, //Collsion type 5
-        SwitchLevels //6
+        SwitchLevels, //6
+        Empty //7
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
-using GameStateManagement.TileCollision;
 using Microsoft.Xna.Framework.Input;
 using GameStateManagement.GraphicsProcessing;
 using GameStateManagement.LevelStorage;

@@ -56,7 +56,8 @@ namespace GameStateManagement.Gameplay
         Stationary,
         Walker,
         Jumper,
-        Flyer
+        Flyer,
+        noMove
     }
     /// <summary>
     /// Values run from 0 to 19 with no gaps; add new states at the end so the existing numbers keep

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using GameStateManagement.GraphicsProcessing;
 using GameStateManagement.LevelStorage;
-using GameStateManagement.Gameplay.Enemies;
 
 
 namespace GameStateManagement.Gameplay

@@ -611,7 +611,7 @@ namespace GameStateManagement.Gameplay
                     standOnEnemy = grabbedEnemy;
                     // A synthetic 16 ms frame feeds the bounce, so the first jump step has a
                     // nonzero jumpTime even when no real GameTime is at hand.
-                    bounceUp(new GameTime(new TimeSpan(), new TimeSpan(), new TimeSpan(), new TimeSpan(0, 0, 0, 0, 16)));
+                    bounceUp(new GameTime(new TimeSpan(), new TimeSpan(0, 0, 0, 0, 16)));
                 }
                 grabbedEnemy.notifyNotGrabbed();
                 grabbedEnemy = null;

@@ -48,7 +48,7 @@ namespace GameStateManagement.Gameplay
         /// <summary>
         /// Same two steps with X first; here both axes use the signed depth.
         /// </summary>
-        public static void resolveCollision(Rectangle immovable, Entity movable)
+        public static void resolveCollision(this Rectangle immovable, Entity movable)
         {
             Vector2 intersectionDepth = immovable.GetIntersectionDepth(movable.BoundingRectangle);
 
