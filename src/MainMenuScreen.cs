@@ -47,8 +47,8 @@ namespace GameStateManagement
             // empty.
             playGameMenuEntry = new MenuEntry("PLAY GAME", new Vector2(600, 370));
             creditsMenuEntry = new MenuEntry("CREDITS", new Vector2(600, 395));
-            controlsMenuEntry = new MenuEntry("CONTROLS", new Vector2(600, 395));
-            exitMenuEntry = new MenuEntry("EXIT", new Vector2(600, 445));
+            controlsMenuEntry = new MenuEntry("CONTROLS", new Vector2(600, 445));
+            exitMenuEntry = new MenuEntry("EXIT", new Vector2(600, 470));
             passwordMenuEntry = new MenuEntry("PASSWORD", new Vector2(600, 420));
 
             // Hook up menu event handlers. The controls will handle transitions to other screens using loading screens,
@@ -182,6 +182,8 @@ namespace GameStateManagement
             ///if not in trial mode add the password 
             if(!Guide.IsTrialMode)
                 MenuEntries.Add(passwordMenuEntry);
+
+            MenuEntries.Add(controlsMenuEntry);
 
             // Add order sets the up and down order, so EXIT is last and wraps to PLAY GAME. Screen
             // positions are fixed separately.

@@ -110,6 +110,9 @@ namespace GameStateManagement
             font = content.Load<SpriteFont>("Retro2");
             blankTexture = content.Load<Texture2D>("blank");
 
+            // Frame rectangles, before any animation is built.
+            this.loadImageRectangles("Frames.TXT");
+
             //Backgrounds
 
             this.loadStage("layerTest1.TXT");
@@ -435,6 +438,25 @@ namespace GameStateManagement
             // A missing name returns null.
             imageDictionary.ImageColorArray.TryGetValue(name, out thisColorArray);
             return thisColorArray;
+        }
+
+        /// <summary>
+        /// Reads the frame rectangles: one line per frame name, "name x y width height", the
+        /// rectangle on the frame's sheet.
+        /// </summary>
+        private void loadImageRectangles(String fileName)
+        {
+            String filePath = Path.Combine(AppContext.BaseDirectory, "Content/" + fileName);
+
+            foreach (String line in File.ReadAllLines(filePath))
+            {
+                String[] parts = line.Split(' ');
+                if (parts.Length != 5)
+                    continue;
+
+                imageDictionary.ImageRectangle[parts[0]] = new Rectangle(Int32.Parse(parts[1]), Int32.Parse(parts[2]),
+                    Int32.Parse(parts[3]), Int32.Parse(parts[4]));
+            }
         }
 
         private void loadStage(String fileName)
