@@ -6,7 +6,7 @@ using GameStateManagement;
 using GameStateManagement.LevelStorage;
 using Xunit;
 
-namespace CurseOfTheCrescentIsle.Tests
+namespace GameStateManagement.Tests
 {
     /// <summary>
     /// Rules the jobs rest on that need no window: the stage tables, the screens' transitions and
