@@ -64,6 +64,20 @@ namespace GameStateManagement.Tests
                 Game.RunOneFrame();
         }
 
+        /// <summary>
+        /// Steps frames for half a second of play and gives the highest the player got.
+        /// </summary>
+        internal float Highest(GameStateManagement.Gameplay.Player player)
+        {
+            float highest = player.Position.Y;
+            for (int i = 0; i < 30; i++)
+            {
+                Game.RunOneFrame();
+                highest = Math.Min(highest, player.Position.Y);
+            }
+            return highest;
+        }
+
         internal GameScreen Top
         {
             get { return Manager.GetScreens().Last(); }

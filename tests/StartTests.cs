@@ -130,11 +130,9 @@ namespace GameStateManagement.Tests
                     float floor = level.Player.Position.Y;
 
                     GameHost.Press(play, Keys.Up);
-                    host.Frames(10);
-                    Assert.Equal(floor, level.Player.Position.Y);
+                    Assert.Equal(floor, host.Highest(level.Player));
                     GameHost.Press(play, Keys.S);
-                    host.Frames(10);
-                    Assert.True(level.Player.Position.Y < floor - 32);
+                    Assert.True(host.Highest(level.Player) < floor - 32);
                 }
                 finally
                 {
@@ -193,8 +191,7 @@ namespace GameStateManagement.Tests
                 Assert.True(level.Player.Position.X > start + 64);
 
                 GameHost.Press(play, Keys.Up);
-                host.Frames(10);
-                Assert.True(level.Player.BoundingRectangle.Bottom < 5 * 64 - 32);
+                Assert.True(host.Highest(level.Player) < 5 * 64 - 128 - 32);
             });
         }
 

@@ -774,6 +774,18 @@ namespace GameStateManagement.Gameplay
                         Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.Player.Position = nextPos;
                         level.setStage(nextLevel);
+                    }//TOWER TOP TO SECRET ROOM
+                    else if (currentStage == "Level1TowerTop.TXT" && nextLevel == "Level1TowerTopSecret.TXT")
+                    {
+                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
+                        level.Player.Position = nextPos;
+                        level.setStage(nextLevel);
+                    }//SECRET ROOM TO SHAKING OUTSIDE
+                    else if (currentStage == "Level1TowerTopSecret.TXT" && nextLevel == "Level1OutsideShaking.TXT")
+                    {
+                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
+                        level.Player.Position = nextPos;
+                        level.setStage(nextLevel);
                     }//EVENT TWO OUTSIDE TO EVENT2
                     else if (currentStage == "Level1OutsideShaking.TXT" && nextLevel == "Level1TowerShaking.TXT")
                     {

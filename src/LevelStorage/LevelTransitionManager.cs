@@ -636,6 +636,12 @@ namespace GameStateManagement.LevelStorage
                         return "Level1TowerTop.TXT";
                     }
                     break;
+                case "Level1TowerTop.TXT":
+                    if (location.Y == 17 * 64 && location.X > 350 && location.X < 450)
+                    {
+                        return "Level1TowerTopSecret.TXT";
+                    }
+                    break;
                 case "Level1TowerTopSecret.TXT":
                     if (location.Y == 17 * 64 && location.X > 350 && location.X < 450)
                     {
