@@ -177,7 +177,7 @@ namespace GameStateManagement.Tests
                 Hold(30, null);
                 // Past the tunnel that opens when Boss4 dies.
                 level.Player.Position = new Vector2(54 * 64, 93 * 64);
-                Hold(120, null, Keys.Right);
+                Hold(120, () => level.Player.Position.X >= 56 * 64, Keys.Right);
                 Hold(60, null, Keys.Up);
                 CutsceneScreen2 ending = host.WaitFor<CutsceneScreen2>();
                 for (int page = 0; page < 20 && host.Top == ending; page++)
