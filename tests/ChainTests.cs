@@ -150,6 +150,35 @@ namespace GameStateManagement.Tests
         }
 
         [Fact]
+        public void Boss4sFootFollowsThePlayerSlamsDownAndRisesAgain()
+        {
+            host.Run(delegate
+            {
+                Play("Level4Part7.TXT");
+                Assert.True(Hold(300, () => level.Player.Talker != null, Keys.Right));
+                Func<Boss4> boss = () => (Boss4)Array.Find(level.enemies, e => e is Boss4);
+                for (int i = 0; i < 40 && boss() == null; i++)
+                {
+                    Hold(1, null, Keys.F);
+                    Hold(1, null);
+                }
+                Assert.True(Hold(600, () => boss() != null));
+                // What a Drill's first hit does: the boss moves off and sends its foot.
+                boss().BossState = Boss4.State.Respond_to_Damage1;
+                Hold(2, null);
+                Enemy foot = Array.Find(level.enemies, e => e != null && e.enemyType == EnemyType.Foot);
+                Hold(600, () => level.Player.Position.X >= 33 * 64, Keys.Right);
+
+                Assert.True(Hold(900, () => foot.enemyState == EnemyState.Prepping_For_Attack));
+                Assert.InRange(foot.Position.X - level.Player.Position.X, -5, 5);
+                Hold(40, null, Keys.Left);
+                Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Up));
+                Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Left_and_Right));
+                Assert.Equal(Boss4.State.Waiting2, boss().BossState);
+            });
+        }
+
+        [Fact]
         public void FallingOutOffersThePauseMenuAndRetryRestartsWithThreeHearts()
         {
             host.Run(delegate
