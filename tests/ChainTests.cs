@@ -204,7 +204,7 @@ namespace GameStateManagement.Tests
             {
                 Play("Level4Part7.TXT");
                 Hold(30, null);
-                // Past the tunnel that opens when Boss4 dies.
+                // Past the blocks, beside the exit door.
                 level.Player.Position = new Vector2(54 * 64, 93 * 64);
                 Hold(120, () => level.Player.Position.X >= 56 * 64, Keys.Right);
                 Hold(60, null, Keys.Up);
