@@ -68,6 +68,8 @@ namespace GameStateManagement.Tests
             {
                 host.ToTitle();
                 Assert.Equal(new[] { "PUSH START!!" }, GameHost.Entries((MainMenuScreen)host.Top));
+                // The space between words has a width of its own on screen.
+                Assert.True(host.Manager.Font.MeasureString("A B").X > host.Manager.Font.MeasureString("AB").X + 4);
                 MainMenuScreen menu = StartedMenu();
                 Assert.Equal(new[] { "PLAY GAME", "CREDITS", "CONTROLS", "EXIT" }, GameHost.Entries(menu));
                 Assert.True(ScreenManager.audioManager.IsSoundActive("Main Title Theme"));
