@@ -92,6 +92,23 @@ namespace GameStateManagement.Tests
             });
         }
 
+        /// <summary>
+        /// Starts Level4Part7 and talks to the god until Boss4 appears.
+        /// </summary>
+        Boss4 MeetBoss4()
+        {
+            Play("Level4Part7.TXT");
+            Assert.True(Hold(300, () => level.Player.Talker != null, Keys.Right));
+            Func<Boss4> boss = () => (Boss4)Array.Find(level.enemies, e => e is Boss4);
+            for (int i = 0; i < 40 && boss() == null; i++)
+            {
+                Hold(1, null, Keys.F);
+                Hold(1, null);
+            }
+            Assert.True(Hold(600, () => boss() != null));
+            return boss();
+        }
+
         [Fact]
         public void UpAtADoorEntersItsStage()
         {
@@ -154,17 +171,9 @@ namespace GameStateManagement.Tests
         {
             host.Run(delegate
             {
-                Play("Level4Part7.TXT");
-                Assert.True(Hold(300, () => level.Player.Talker != null, Keys.Right));
-                Func<Boss4> boss = () => (Boss4)Array.Find(level.enemies, e => e is Boss4);
-                for (int i = 0; i < 40 && boss() == null; i++)
-                {
-                    Hold(1, null, Keys.F);
-                    Hold(1, null);
-                }
-                Assert.True(Hold(600, () => boss() != null));
+                Boss4 boss = MeetBoss4();
                 // What a Drill's first hit does: the boss moves off and sends its foot.
-                boss().BossState = Boss4.State.Respond_to_Damage1;
+                boss.BossState = Boss4.State.Respond_to_Damage1;
                 Hold(2, null);
                 Enemy foot = Array.Find(level.enemies, e => e != null && e.enemyType == EnemyType.Foot);
                 Hold(600, () => level.Player.Position.X >= 33 * 64, Keys.Right);
@@ -174,7 +183,7 @@ namespace GameStateManagement.Tests
                 Hold(40, null, Keys.Left);
                 Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Up));
                 Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Left_and_Right));
-                Assert.Equal(Boss4.State.Waiting2, boss().BossState);
+                Assert.Equal(Boss4.State.Waiting2, boss.BossState);
             });
         }
 
@@ -202,12 +211,17 @@ namespace GameStateManagement.Tests
         {
             host.Run(delegate
             {
-                Play("Level4Part7.TXT");
-                Hold(30, null);
-                // Past the blocks, beside the exit door.
+                Boss4 boss = MeetBoss4();
+                // Past the blocks, where the exit door appears.
                 level.Player.Position = new Vector2(54 * 64, 93 * 64);
                 Hold(120, () => level.Player.Position.X >= 56 * 64, Keys.Right);
-                Hold(60, null, Keys.Up);
+                Assert.False(Hold(60, null, Keys.Up));
+                Assert.Equal("Level4Part7.TXT", level.StageName);
+
+                // The state Boss4's code passes through when it is beaten.
+                boss.BossState = Boss4.State.SkullShooting;
+                Hold(2, null);
+                Assert.True(Hold(60, null, Keys.Up));
                 CutsceneScreen2 ending = host.WaitFor<CutsceneScreen2>();
                 for (int page = 0; page < 20 && host.Top == ending; page++)
                 {
