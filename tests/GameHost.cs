@@ -33,6 +33,9 @@ namespace GameStateManagement.Tests
             Run(delegate
             {
                 Game = new GameStateManagementGame();
+                // Each test frame is exactly one fixed update, however late it runs: a slow frame
+                // is not caught up with more updates, which would not see the test's keys.
+                Game.MaxElapsedTime = Game.TargetElapsedTime;
                 Manager = Game.Components.OfType<ScreenManager>().First();
                 Game.RunOneFrame();
             });
