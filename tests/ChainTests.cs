@@ -60,6 +60,23 @@ namespace GameStateManagement.Tests
             return false;
         }
 
+        /// <summary>
+        /// Starts Level4Part7 and talks to the god until Boss4 appears.
+        /// </summary>
+        Boss4 MeetBoss4()
+        {
+            Play("Level4Part7.TXT");
+            Assert.True(Hold(300, () => level.Player.Talker != null, Keys.Right));
+            Func<Boss4> boss = () => (Boss4)Array.Find(level.enemies, e => e is Boss4);
+            for (int i = 0; i < 40 && boss() == null; i++)
+            {
+                Hold(1, null, Keys.F);
+                Hold(1, null);
+            }
+            Assert.True(Hold(600, () => boss() != null));
+            return boss();
+        }
+
         [Fact]
         public void EveryStageLoadsWithThePlayerOnSolidGroundAtItsSpawn()
         {
@@ -90,23 +107,6 @@ namespace GameStateManagement.Tests
                 Assert.Equal("Level1Populated1.TXT", level.StageName);
                 Assert.Equal(LevelTransitionManager.getPlayerPosition("Level1ThroneRoom1.TXT", "Level1Populated1.TXT"), level.Player.Position);
             });
-        }
-
-        /// <summary>
-        /// Starts Level4Part7 and talks to the god until Boss4 appears.
-        /// </summary>
-        Boss4 MeetBoss4()
-        {
-            Play("Level4Part7.TXT");
-            Assert.True(Hold(300, () => level.Player.Talker != null, Keys.Right));
-            Func<Boss4> boss = () => (Boss4)Array.Find(level.enemies, e => e is Boss4);
-            for (int i = 0; i < 40 && boss() == null; i++)
-            {
-                Hold(1, null, Keys.F);
-                Hold(1, null);
-            }
-            Assert.True(Hold(600, () => boss() != null));
-            return boss();
         }
 
         [Fact]
