@@ -68,7 +68,7 @@ namespace GameStateManagement
             // Must follow the entry construction above, since it writes each entry's Text.
             SetMenuEntryText();
 
-            MenuEntry backMenuEntry = new MenuEntry("Back", new Vector2(600, 370));
+            MenuEntry backMenuEntry = new MenuEntry("Back", new Vector2(400, 570));
 
             // Hook up menu event handlers.
             pickupRunAdvanceTextMenuEntry.Selected += pickupRunAdvanceTextEntrySelected;
@@ -101,21 +101,23 @@ namespace GameStateManagement
             MenuEntries.Add(moveRightMenuEntry);
             MenuEntries.Add(moveUpMenuEntry);
             MenuEntries.Add(moveDownMenuEntry);
+            MenuEntries.Add(backMenuEntry);
         }
 
         /// <summary>
-        /// Fills in the latest values for the options screen menu text.
+        /// Fills in the latest values for the options screen menu text; an entry waiting for a
+        /// key shows the prompt in place of its binding.
         /// </summary>
         void SetMenuEntryText()
         {
-            pickupRunAdvanceTextMenuEntry.Text = "Pick up / Run / Advance Text: " + pickupCurrentKey;
-            grabMenuEntry.Text = "Grab: " + grabCurrentKey;
-            jumpMenuEntry.Text = "Jump: " + jumpCurrentKey;
-            openDoorMenuEntry.Text = "Open Door: " + openDoorCurrentKey;
-            moveLeftMenuEntry.Text = "Move Left: " + moveLeftKey;
-            moveRightMenuEntry.Text = "Move Right: " + moveRightKey;
-            moveUpMenuEntry.Text = "Move Up: " + moveUpKey;
-            moveDownMenuEntry.Text = "Move Down: " + moveDownKey;
+            pickupRunAdvanceTextMenuEntry.Text = "Pick up / Run / Advance Text: " + (pickupRunAdvanceTextMenuEntry.isHighlighted ? pressAKey : pickupCurrentKey);
+            grabMenuEntry.Text = "Grab: " + (grabMenuEntry.isHighlighted ? pressAKey : grabCurrentKey);
+            jumpMenuEntry.Text = "Jump: " + (jumpMenuEntry.isHighlighted ? pressAKey : jumpCurrentKey);
+            openDoorMenuEntry.Text = "Open Door: " + (openDoorMenuEntry.isHighlighted ? pressAKey : openDoorCurrentKey);
+            moveLeftMenuEntry.Text = "Move Left: " + (moveLeftMenuEntry.isHighlighted ? pressAKey : moveLeftKey);
+            moveRightMenuEntry.Text = "Move Right: " + (moveRightMenuEntry.isHighlighted ? pressAKey : moveRightKey);
+            moveUpMenuEntry.Text = "Move Up: " + (moveUpMenuEntry.isHighlighted ? pressAKey : moveUpKey);
+            moveDownMenuEntry.Text = "Move Down: " + (moveDownMenuEntry.isHighlighted ? pressAKey : moveDownKey);
         }
 
         #endregion
@@ -174,14 +176,14 @@ namespace GameStateManagement
                 var keyboard = Keyboard.GetState();
                 if (keyboard.GetPressedKeys().Length > 0)
                 {
-                    KeyboardState k = Keyboard.GetState();
+                    KeyboardState k = keyboard;
                     // If Enter is the first pressed key, nothing is stored and the entry keeps
                     // waiting, so Enter can never become a binding.
                     if (k.GetPressedKeys().GetValue(0).ToString() != "Enter")
                     {
                         // Keys.ToString() yields the enum name, e.g. Keys.Left gives "Left",
                         // matching the format of the defaults above.
-                        key = Keyboard.GetState().GetPressedKeys().GetValue(0).ToString();
+                        key = k.GetPressedKeys().GetValue(0).ToString();
                         menuEntry.isHighlighted = false;
                         SetMenuEntryText();
                     }
@@ -190,62 +192,54 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Each Selected handler writes the prompt into the binding itself, so until setKey
-        /// replaces it the static field holds "PRESS A KEY" rather than a key name.
+        /// Each Selected handler only arms its entry; the static field keeps its key name until
+        /// setKey replaces it, so leaving the screen without a new key keeps the old binding.
         /// </summary>
         void openDoorEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             openDoorMenuEntry.isHighlighted = true;
-            openDoorCurrentKey = pressAKey;
             SetMenuEntryText();
         }
 
         void jumpEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             jumpMenuEntry.isHighlighted = true;
-            jumpCurrentKey = pressAKey;
             SetMenuEntryText();
         }
 
         void moveDownEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             moveDownMenuEntry.isHighlighted = true;
-            moveDownKey = pressAKey;
             SetMenuEntryText();
         }
 
         void moveUpEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             moveUpMenuEntry.isHighlighted = true;
-            moveUpKey = pressAKey;
             SetMenuEntryText();
         }
 
         void moveRightEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             moveRightMenuEntry.isHighlighted = true;
-            moveRightKey = pressAKey;
             SetMenuEntryText();
         }
 
         void moveLeftEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             moveLeftMenuEntry.isHighlighted = true;
-            moveLeftKey = pressAKey;
             SetMenuEntryText();
         }
 
         void grabEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             grabMenuEntry.isHighlighted = true;
-            grabCurrentKey = pressAKey;
             SetMenuEntryText();
         }
 
         void pickupRunAdvanceTextEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             pickupRunAdvanceTextMenuEntry.isHighlighted = true;
-            pickupCurrentKey = pressAKey;
             SetMenuEntryText();
         }
 

@@ -68,10 +68,10 @@ namespace GameStateManagement
 
         public void clearInputs()
         {
-            CurrentGamePadStates.Initialize();
-            CurrentKeyboardStates.Initialize();
-            LastGamePadStates.Initialize();
-            LastKeyboardStates.Initialize();
+            Array.Clear(CurrentGamePadStates, 0, MaxInputs);
+            Array.Clear(CurrentKeyboardStates, 0, MaxInputs);
+            Array.Clear(LastGamePadStates, 0, MaxInputs);
+            Array.Clear(LastKeyboardStates, 0, MaxInputs);
         }
 
         #endregion
@@ -105,8 +105,8 @@ namespace GameStateManagement
 
         public float LeftStickX()
         {
-            // Reads slot 1, which is PlayerIndex.Two; the value runs from -1 (left) to 1 (right).
-            return CurrentGamePadStates[1].ThumbSticks.Left.X * 1;
+            // Reads slot 0, which is PlayerIndex.One; the value runs from -1 (left) to 1 (right).
+            return CurrentGamePadStates[0].ThumbSticks.Left.X * 1;
         }
 
         /// <summary>

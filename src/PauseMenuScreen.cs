@@ -133,8 +133,8 @@ namespace GameStateManagement
 
             // Only need to overlay the image once.
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            // Blending is off, so the image's pixels replace what is under them, alpha included.
-            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
+            // Alpha blended, so the darkened gameplay shows through the image's transparent parts.
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, 1280, 720), Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "PASSWORD: " + password, new Vector2(800, 305), Color.White);

@@ -71,6 +71,18 @@ namespace GameStateManagement.Tests
         }
 
         [Fact]
+        public void ClearedInputHoldsNoPressAndTheStickIsPlayerOnes()
+        {
+            InputState input = GameHost.Held(Keys.Enter);
+            input.CurrentGamePadStates[0] = new GamePadState(new GamePadThumbSticks(new Vector2(-1, 0), Vector2.Zero),
+                new GamePadTriggers(), new GamePadButtons(), new GamePadDPad());
+            Assert.True(input.LeftStickX() < -0.5f);
+            PlayerIndex player;
+            input.clearInputs();
+            Assert.False(input.IsNewKeyPress(Keys.Enter, null, out player));
+        }
+
+        [Fact]
         public void TendToZeroNeverCrossesZero()
         {
             Assert.Equal(0f, Global.TendToZero(0.3f, 0.5f));

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -121,11 +122,13 @@ namespace GameStateManagement.Tests
                 ControlsMenuScreen controls = host.WaitFor<ControlsMenuScreen>();
                 GameHost.Choose(controls, "Jump: Up");
                 Assert.Contains("Jump: PRESS A KEY", GameHost.Entries(controls));
+                // Waiting for a key leaves the binding as it was.
+                Assert.Equal("Up", ControlsMenuScreen.jumpCurrentKey);
                 // The key the screen captures from the keyboard.
                 ControlsMenuScreen.jumpCurrentKey = "S";
                 try
                 {
-                    GameHost.Press(controls, Keys.Escape);
+                    GameHost.Choose(controls, "Back");
                     Level level = Play(host.WaitFor<MainMenuScreen>());
                     host.Frames(30);
                     GameplayScreen play = (GameplayScreen)host.Top;
@@ -207,6 +210,11 @@ namespace GameStateManagement.Tests
                 PauseMenuScreen pause = host.WaitFor<PauseMenuScreen>();
                 Assert.Equal("HOME", Field<string>(pause, "password"));
                 Assert.Equal(new[] { "RESUME GAME", "RETRY STAGE", "QUIT GAME" }, GameHost.Entries(pause));
+                // The darkened stage shows through the pause image.
+                host.Manager.Draw(new GameTime());
+                Color[] screen = new Color[Global.screenWidth * Global.screenHeight];
+                host.Game.GraphicsDevice.GetBackBufferData(screen);
+                Assert.True(screen.Where((pixel, i) => i % Global.screenWidth < 700).Distinct().Count() > 1);
 
                 GameHost.Choose(pause, "QUIT GAME");
                 GameHost.Press(host.WaitFor<MessageBoxScreen>(), Keys.Enter);
