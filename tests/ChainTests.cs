@@ -3,6 +3,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using GameStateManagement.Gameplay;
+using GameStateManagement.GraphicsProcessing;
 using GameStateManagement.LevelStorage;
 using Xunit;
 
@@ -161,6 +162,10 @@ namespace GameStateManagement.Tests
                 boss.BossState = Boss3.State.Dead;
                 Hold(2, null);
                 Assert.True(level.tiles[29, 43].IsDoor);
+                // The door is put in once, not again every frame.
+                Entity door = level.tiles[29, 43];
+                Hold(10, null);
+                Assert.Same(door, level.tiles[29, 43]);
                 Assert.True(Hold(900, null, Keys.Right) || Hold(60, null, Keys.Up));
                 Assert.Equal("Level3Secret.TXT", level.StageName);
             });
@@ -184,6 +189,66 @@ namespace GameStateManagement.Tests
                 Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Up));
                 Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Left_and_Right));
                 Assert.Equal(Boss4.State.Waiting2, boss.BossState);
+
+                // A Drill thrown at the boss now leaves the foot phase as it is.
+                Enemy drill = level.entityFactory.getAvailableEnemy(boss.Position / 64, "160", level);
+                drill.enemyState = EnemyState.Thrown;
+                boss.OnCollision(drill);
+                Hold(2, null);
+                Assert.Equal(Boss4.State.Waiting2, boss.BossState);
+                Assert.Single(level.enemies, e => e != null && e.enemyType == EnemyType.Foot);
+            });
+        }
+
+        [Fact]
+        public void PooledEnemiesComeScaledFadedAndPushedOutOnTheShallowSide()
+        {
+            host.Run(delegate
+            {
+                Play("Level1Update1.TXT");
+                EntityFactory factory = level.entityFactory;
+                // The search for a free enemy wraps past the end of the pool.
+                Enemy last = factory.EnemyArray()[factory.EnemyArray().Count - 1];
+                last.Visible = true;
+                factory.TempEnemyCount = factory.EnemyArray().Count - 1;
+                Assert.NotNull(factory.getAvailableEnemy());
+
+                Enemy block = factory.getAvailableEnemy(new Vector2(2, 2), "551", level);
+                Assert.Equal(96, block.BoundingRectangle.Height);
+
+                Enemy box = factory.getAvailableEnemy(new Vector2(2, 2), "663", level);
+                Rectangle ceiling = new Rectangle(box.BoundingRectangle.Left - 30, box.BoundingRectangle.Top - 28, 200, 40);
+                RectangleExtensions.resolveCollisionYFirst(ceiling, box);
+                Assert.Equal(ceiling.Bottom, box.BoundingRectangle.Top);
+                int left = box.BoundingRectangle.Left;
+                Rectangle floor = new Rectangle(0, box.BoundingRectangle.Bottom - 4, 400, 64);
+                floor.resolveCollision(box);
+                Assert.Equal(new Point(left, floor.Top), new Point(box.BoundingRectangle.Left, box.BoundingRectangle.Bottom));
+
+                box.Color = new Color(200, 100, 50, 255);
+                box.FadeAmount = -55;
+                box.UpdateFadeAmount(16);
+                Assert.Equal(new Color(200, 100, 50, 200), box.Color);
+                Animation walk = AnimationFactory.getAnimation("Walk");
+                walk.AnimationMultiplier = 0.5f;
+                walk.Update(16);
+                Assert.Equal(8, walk.FrameList[0].CurrentMilliseconds);
+            });
+        }
+
+        [Fact]
+        public void WaterFromASpawnIsMarkedThenBlocked()
+        {
+            host.Run(delegate
+            {
+                Play("Level1Update1.TXT");
+                level.convertTile(4, 3, "302");
+                level.convertTile(5, 3, "302");
+                level.messWithWaterTiles(level.entityFactory.getAvailableEnemy(new Vector2(5, 3), "305", level));
+                Assert.Equal(2, level.trackerArray[4, 3]);
+                level.blockSurroundingEntities(5, 3);
+                Assert.False(level.tiles[4, 3].IsWater);
+                Assert.Equal(0, level.trackerArray[4, 3]);
             });
         }
 

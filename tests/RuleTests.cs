@@ -68,6 +68,8 @@ namespace GameStateManagement.Tests
             // The throne rooms have a second entrance from their towns.
             Assert.Equal(new Vector2(4 * 64 + 32, 4 * 64), LevelTransitionManager.getPlayerPosition("", "Level2ThroneRoom1.TXT"));
             Assert.Equal(new Vector2(23 * 64 + 32, 7 * 64), LevelTransitionManager.getPlayerPosition("Level2Populated1.TXT", "Level2ThroneRoom1.TXT"));
+            // The level-3 town starts where the other towns do.
+            Assert.Equal(LevelTransitionManager.getPlayerPosition("", "Level2Populated1.TXT"), LevelTransitionManager.getPlayerPosition("Level3ThroneRoom1.TXT", "Level3Populated1.TXT"));
         }
 
         [Fact]

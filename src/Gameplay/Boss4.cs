@@ -482,10 +482,10 @@ namespace GameStateManagement.Gameplay
                                 bossState = State.SkullShooting;
                             }
                             //if at the final battle damage boss
-                            else if (bossState != State.Waiting4 && bossState != State.FinalFight)
+                            else if (bossState == State.Waiting)
                             {
-                                // This branch runs in every state except SkullJumping, Waiting4
-                                // and FinalFight, including the foot-phase states.
+                                // Only the first hit, while the boss waits, starts the foot phase;
+                                // hits in the later states leave the fight where it is.
                                 bossState = State.Respond_to_Damage1;
                             }
                             else if (bossState == State.Waiting4)

@@ -28,7 +28,7 @@ namespace GameStateManagement.Gameplay
             int remainingWidth = tileWidth - boundWidth;
             int boundX = remainingWidth/2;
 
-            int boundHeight = tileWidth * 2;
+            int boundHeight = tileHeight * 2;
             int boundY = tileHeight - boundHeight;
 
             // For a 64x64 frame: boundWidth 128, remainingWidth -64, boundX -32, boundHeight 128,

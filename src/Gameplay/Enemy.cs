@@ -1610,6 +1610,10 @@ namespace GameStateManagement.Gameplay
 
             // The constructor creates freezeTimer, so it is present here and only needs rewinding.
             this.freezeTimer.Reset();
+            // So are the wall pause, the stun and the wait before an attack.
+            this.waitTime = 0f;
+            this.hurtTimer.Reset();
+            this.waitToAttackTimer.Reset();
 
             this.talkedTo = false;
 

@@ -196,7 +196,7 @@ namespace GameStateManagement.Gameplay
                 int left = (int)Math.Round(Position.X - Origin.X) + localBounds.X;
                 int top = (int)Math.Round(Position.Y - Origin.Y) + localBounds.Y;
 
-                return new Rectangle(left, top, localBounds.Width * (int)scale.X, localBounds.Height * (int)scale.Y);
+                return new Rectangle(left, top, (int)(localBounds.Width * scale.X), (int)(localBounds.Height * scale.Y));
             }
             set
             {

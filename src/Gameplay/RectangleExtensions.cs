@@ -24,10 +24,9 @@ namespace GameStateManagement.Gameplay
                 float absDepthX = Math.Abs((int)intersectionDepth.X);
                 int absDepthY = Math.Abs((int)intersectionDepth.Y);
 
-                // The depth is truncated and made positive, so this step always moves the entity
-                // up (toward smaller Y), whichever side it entered from; a depth of -4.6 lifts it
-                // by 4.
-                movable.Position = new Vector2(movable.Position.X, movable.Position.Y - absDepthY);
+                // The signed depth moves the entity out on the side it entered from: up off a
+                // floor, down out of a ceiling.
+                movable.Position = new Vector2(movable.Position.X, movable.Position.Y - intersectionDepth.Y);
             }
 
             intersectionDepth = immovable.GetIntersectionDepth(movable.BoundingRectangle);
@@ -46,7 +45,9 @@ namespace GameStateManagement.Gameplay
         }
 
         /// <summary>
-        /// Same two steps with X first; here both axes use the signed depth.
+        /// Same two steps with X first; here both axes use the signed depth, and X moves only
+        /// when it is the shallower overlap, so an entity landing on a wide platform is lifted,
+        /// not pushed off its side.
         /// </summary>
         public static void resolveCollision(this Rectangle immovable, Entity movable)
         {
@@ -59,7 +60,8 @@ namespace GameStateManagement.Gameplay
                 float absDepthY = Math.Abs((int)intersectionDepth.Y);
 
                 // fix the position in accordance with the amount of collision
-                movable.Position = new Vector2(movable.Position.X - intersectionDepth.X, movable.Position.Y);
+                if (absDepthX <= absDepthY)
+                    movable.Position = new Vector2(movable.Position.X - intersectionDepth.X, movable.Position.Y);
             }
 
             // Touching edges report Vector2.Zero, so Y only moves if some overlap survives the X

@@ -107,9 +107,9 @@ namespace GameStateManagement.GraphicsProcessing
         {
             if (this.scale != Vector2.Zero)
             {
-                // The step is added once per call, whatever the elapsed time, and stops only when
-                // scale is exactly zero.
-                this.scale += shrinkAmount;
+                // The step is added once per call, whatever the elapsed time; a shrinking scale
+                // stops at zero rather than passing it.
+                this.scale = Vector2.Max(Vector2.Zero, this.scale + shrinkAmount);
             }
         }
 
@@ -122,7 +122,7 @@ namespace GameStateManagement.GraphicsProcessing
                 if (Color.A > 0)
                 {
                     float tempNum = this.color.A + fadeAmount;
-                    color = new Color(new Vector4(this.color.R, this.color.G, this.color.B, tempNum));
+                    color = new Color(this.color.R, this.color.G, this.color.B, (int)tempNum);
                 }
             }
         }

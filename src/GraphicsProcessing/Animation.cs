@@ -73,9 +73,9 @@ namespace GameStateManagement.GraphicsProcessing
         {
             if (visible)
             {
-                // The multiplier is cut to a whole number before use, so 1.5 runs at 1x and
-                // anything under 1 stops the frame timer.
-                frameList[currentFrameIndex].Update(milliseconds * ((int) animationMultiplier));
+                // The multiplier scales the elapsed time, so 0.5 runs at half speed and 1.5 at one
+                // and a half.
+                frameList[currentFrameIndex].Update((int)(milliseconds * animationMultiplier));
 
                 if (frameList[currentFrameIndex].Done())
                 {

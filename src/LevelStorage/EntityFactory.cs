@@ -80,10 +80,11 @@ namespace GameStateManagement.LevelStorage
             return enemyArray;
         }
 
-        // Gets an enemy from the list that is not being used.
+        // Gets an enemy from the list that is not being used, searching from the cursor and
+        // wrapping past the pool's end.
         public Enemy getAvailableEnemy()
         {
-            for (int i = tempEnemyCount; i < enemyArray.Count; i++)
+            for (int n = 0, i = tempEnemyCount % enemyArray.Count; n < enemyArray.Count; n++, i = (i + 1) % enemyArray.Count)
             {
                 // Keeps the cursor in range if it was set from outside to a value at or above the
                 // pool size.
@@ -144,15 +145,16 @@ namespace GameStateManagement.LevelStorage
             return null;
         }
 
-        // Gets an entity from the list that is not being used.
+        // Gets an entity from the list that is not being used, searching from the cursor and
+        // wrapping past the pool's end.
         public Entity getAvailableEntity()
         {
-            for (int i = tempEntityCount; i < entityArray.Count; i++)
+            for (int n = 0, i = tempEntityCount % entityArray.Count; n < entityArray.Count; n++, i = (i + 1) % entityArray.Count)
             {
                 if (!(entityArray[i].Visible))
                 {
-                    // The cursor advances by one per hit no matter which slot matched, and it does
-                    // not wrap.
+                    // The cursor advances by one per hit no matter which slot matched; the search
+                    // above wraps it into the pool.
                     tempEntityCount++;
                     entityArray[i].Scale = Vector2.One;
                     entityArray[i].RotateAmount = 0;

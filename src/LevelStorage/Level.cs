@@ -652,7 +652,7 @@ namespace GameStateManagement.LevelStorage
 
         public Entity GetEntity(int x, int y)
         {
-            if (x > 0 && x <= Width && y > 0 && y <= Height)
+            if (x > 0 && x < Width && y > 0 && y < Height)
             {
                 return tiles[x, y];
             }
@@ -661,7 +661,7 @@ namespace GameStateManagement.LevelStorage
                 return null;
             }
 
-            if (x < 0 || tiles[x, y] is Enemy)
+            if (x < 0 || x >= Width || tiles[x, y] is Enemy)
                 return null;
             return tiles[x, y];
         }
@@ -758,9 +758,9 @@ namespace GameStateManagement.LevelStorage
             }
             else if (stageName == "Level3Part7.TXT")
             {
-                // Checked every frame after death. The boss is removed, and the four tiles at
-                // (29..30, 43..44) are replaced.
-                if (boss3.BossState == Boss3.State.Dead)
+                // Checked every frame after death. Once, the boss is removed and the four tiles at
+                // (29..30, 43..44) are replaced by the door.
+                if (boss3.BossState == Boss3.State.Dead && !tiles[29, 43].IsDoor)
                 {
                     removeEnemyFromEnemies(boss3);
                     convertTile(29, 43, "184");
@@ -1286,6 +1286,9 @@ namespace GameStateManagement.LevelStorage
         /// <param name="newType"></param>
         public void convertTile(int x, int y, String newType)
         {
+            // The old tile goes back to the factory's pool.
+            if (tiles[x, y] != null)
+                tiles[x, y].Visible = false;
             tiles[x, y] = null;
             Entity convertedTile = entityFactory.getAvailableEntity(new Vector2(x, y), newType, this);
             tiles[x, y] = convertedTile;
@@ -1396,6 +1399,7 @@ namespace GameStateManagement.LevelStorage
                         //check  bounds haven't fallen into death.
                         if (enemies[i].Position.Y > height * 64 && enemies[i].enemyType != EnemyType.Boss3Eye)
                         {
+                            entityFactory.makeInvisible(enemies[i]);
                             enemies[i] = null;
                         }
                         else
@@ -1641,8 +1645,7 @@ namespace GameStateManagement.LevelStorage
             }
         }
         /// <summary>
-        /// Like the version above, but each removed enemy leaves smoke at its position divided by
-        /// 64.
+        /// Like the version above, but each removed enemy leaves smoke at its position.
         /// </summary>
         public void removeAllInstancesOf(String enemy, Vector2 smokeSize)
         {
@@ -1652,7 +1655,7 @@ namespace GameStateManagement.LevelStorage
                 {
                     if (enemies[i].Type == enemy)
                     {
-                        enemies[i].spawnSmoke(new Vector2(enemies[i].Position.X / 64, enemies[i].Position.Y / 64), smokeSize);
+                        enemies[i].spawnSmoke(enemies[i].Position, smokeSize);
                         entityFactory.makeInvisible(enemies[i]);
                         enemies[i] = null;
                     }
@@ -1835,7 +1838,7 @@ namespace GameStateManagement.LevelStorage
                     }
                 }
             }
-            if (x - 1 > 0)
+            if (x - 1 >= 0)
             {
                 if (!toFreezeList.Contains(tiles[x - 1, y]))
                 {
@@ -1858,7 +1861,7 @@ namespace GameStateManagement.LevelStorage
                     }
                 }
             }
-            if (y - 1 > 0)
+            if (y - 1 >= 0)
             {
                 if (!toFreezeList.Contains(tiles[x, y - 1]))
                 {
@@ -2013,13 +2016,13 @@ namespace GameStateManagement.LevelStorage
         public void blockSurroundingEntities(int x, int y)
         {
             findSurroundingEntitiesLeft(x, y);
-            // Scans the whole largest-map grid for cells marked 1 and clears each mark after
-            // blocking the cell.
+            // Scans the whole largest-map grid for the cells the fill marked 2 and clears each
+            // mark after blocking the cell.
             for (int x2 = 0; x2 < Global.mapWidthHeight; x2++)
             {
                 for (int y2 = 0; y2 < Global.mapWidthHeight; y2++)
                 {
-                    if (trackerArray[x2, y2] == 1)
+                    if (trackerArray[x2, y2] == 2)
                     {
                         blockEntity(x2, y2);
                         trackerArray[x2, y2] = 0;
@@ -2123,12 +2126,12 @@ namespace GameStateManagement.LevelStorage
             }
         }
         /// <summary>
-        /// The spawn's position is passed straight through as the starting cell.
+        /// The spawn's pixel position gives the starting cell.
         /// </summary>
         public void messWithWaterTiles(Enemy spawn)
         {
-            int x = (int)(spawn.Position.X);
-            int y = (int)(spawn.Position.Y);
+            int x = (int)(spawn.Position.X) / Global.TileWidth;
+            int y = (int)(spawn.Position.Y) / Global.TileHeight;
 
             if (spawn.enemyType == EnemyType.Left_Water_Spawn)
             {
@@ -2176,7 +2179,7 @@ namespace GameStateManagement.LevelStorage
             // update region, one tile per call.
             for (int x = 0; x < width; x++)
             {
-                for (int y = height; y > 0; y--) //tunnels fill from bottom to top
+                for (int y = height - 1; y >= 0; y--) //tunnels fill from bottom to top
                 {
                     if (tiles[x, y] != null)
                     {
@@ -2201,7 +2204,7 @@ namespace GameStateManagement.LevelStorage
             // Same scan as ChangeTiles but recolours every matching tile in one call.
             for (int x = 0; x < width; x++)
             {
-                for (int y = height; y > 0; y--) //tunnels fill from bottom to top
+                for (int y = height - 1; y >= 0; y--) //tunnels fill from bottom to top
                 {
                     if (tiles[x, y] != null)
                     {

@@ -450,7 +450,7 @@ namespace GameStateManagement.LevelStorage
         {
             Vector2 output = Vector2.Zero;
 
-            if (newLevel == "Level1Update1.TXT" || newLevel == "Level1Populated1.TXT" || newLevel == "Level2Populated1.TXT")
+            if (newLevel == "Level1Update1.TXT" || newLevel == "Level1Populated1.TXT" || newLevel == "Level2Populated1.TXT" || newLevel == "Level3Populated1.TXT")
             {
                 output = new Vector2(0, 4);
             }
