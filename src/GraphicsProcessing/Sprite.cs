@@ -62,10 +62,10 @@ namespace GameStateManagement.GraphicsProcessing
         public virtual void Draw(SpriteBatch drawer)
         {
 
-            // SpriteBatch places the origin point at the given position. Adding origin here keeps
-            // position as the sprite's top-left corner before rotation, and rotation pivots around
-            // that origin.
-            drawer.Draw(texture, new Vector2(position.X + origin.X, position.Y + origin.Y),
+            // SpriteBatch places the origin point at the given position. Adding the scaled origin
+            // here keeps position as the sprite's top-left corner before rotation, and rotation
+            // pivots around that origin.
+            drawer.Draw(texture, new Vector2(position.X + origin.X * scale.X, position.Y + origin.Y * scale.Y),
                 sourceRectangle, color, rotation, origin, scale, spriteEffects, layer);  // Draws the sprite.
         }
 
