@@ -190,7 +190,7 @@ namespace GameStateManagement.Tests
                 Assert.True(Hold(300, () => foot.enemyState == EnemyState.Moving_Left_and_Right));
                 Assert.Equal(Boss4.State.Waiting2, boss.BossState);
 
-                // A Drill thrown at the boss now leaves the foot phase as it is.
+                // A Drill thrown at the boss in the foot phase leaves the fight where it is.
                 Enemy drill = level.entityFactory.getAvailableEnemy(boss.Position / 64, "160", level);
                 drill.enemyState = EnemyState.Thrown;
                 boss.OnCollision(drill);
