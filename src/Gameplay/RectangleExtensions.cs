@@ -61,7 +61,9 @@ namespace GameStateManagement.Gameplay
 
                 // fix the position in accordance with the amount of collision
                 if (absDepthX <= absDepthY)
+                {
                     movable.Position = new Vector2(movable.Position.X - intersectionDepth.X, movable.Position.Y);
+                }
             }
 
             // Touching edges report Vector2.Zero, so Y only moves if some overlap survives the X
