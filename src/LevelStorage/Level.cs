@@ -23,8 +23,8 @@ namespace GameStateManagement.LevelStorage
 
         public bool shaking { get; set; }
         private bool godsDone = false;
-        private bool doneHere = false;
-        private bool anotherFuckingBool = false;
+        private bool godsFirstPhaseDone = false;
+        private bool godsSecondPhaseDone = false;
         private float angle = 0f;
 
 
@@ -58,7 +58,7 @@ namespace GameStateManagement.LevelStorage
         public Texture2D boss4Texture;
         public Texture2D dialogueBox;
         private Animation heartAnimation;
-        private Texture2D texture1;
+        private Texture2D tileSheet;
         private Texture2D heartTexture;
 
         private Texture2D whiteTransition;
@@ -68,7 +68,7 @@ namespace GameStateManagement.LevelStorage
 
         int tempEnemyCount = 0;
         private Vector2 start;
-        private int MAX_ENEMIES = 1000;
+        private int MAX_ENEMIES = Global.enemyCount;
         private Point exit = InvalidPosition;
         private static readonly Point InvalidPosition = new Point(-1, -1);
         private Vector2 shakeValue = new Vector2(0f, 0f);
@@ -143,12 +143,12 @@ namespace GameStateManagement.LevelStorage
             layers[7] = Content.Load<Texture2D>("Backgrounds/Section4");
             layers[8] = Content.Load<Texture2D>("Backgrounds/Section5");
             layers[9] = Content.Load<Texture2D>("Backgrounds/space");
-            // Hearts and texture1 are both cut from the same tile sheet.
+            // Hearts and tileSheet are both cut from the same tile sheet.
             heartTexture = content.Load<Texture2D>("TileSheets/tilesVersion12");
 
             whiteTransition = content.Load<Texture2D>("whiteTransition");
 
-            texture1 = content.Load<Texture2D>("TileSheets/tilesVersion12");
+            tileSheet = content.Load<Texture2D>("TileSheets/tilesVersion12");
 
             boss1Texture = content.Load<Texture2D>("Bosses/boss1WIP");
             boss2Texture = content.Load<Texture2D>("Bosses/Boss2");
@@ -462,8 +462,8 @@ namespace GameStateManagement.LevelStorage
                 // Clears the three flags of the Level4Part7 sequence so it can run again from its
                 // first phase.
                 godsDone=false;
-                doneHere = false;
-                anotherFuckingBool = false;
+                godsFirstPhaseDone = false;
+                godsSecondPhaseDone = false;
             }
             // Must come after stageName is set, since the transition type is chosen from it.
             transition.setTransitionType(LevelTransitionManager.getTransition(stageName));
@@ -1121,7 +1121,7 @@ namespace GameStateManagement.LevelStorage
                         if (enemies[i].TalkedTo == true)
                         {
                             // Talking to any of these god sprites drives a three-phase sequence
-                            // through godsDone, doneHere and anotherFuckingBool.
+                            // through godsFirstPhaseDone, godsSecondPhaseDone and godsDone.
                             if (enemies[i].Type == "529" || enemies[i].Type == "530" || enemies[i].Type == "531" || enemies[i].Type == "561" || enemies[i].Type == "562" || enemies[i].Type == "563" || enemies[i].Type == "593" || enemies[i].Type == "594" || enemies[i].Type == "595" || enemies[i].Type == "625" || enemies[i].Type == "626" || enemies[i].Type == "627" || enemies[i].Type == "657" || enemies[i].Type == "658" || enemies[i].Type == "659")
                             {
                                 // Dialogue is closed straight away, so the dialogue box never
@@ -1130,7 +1130,7 @@ namespace GameStateManagement.LevelStorage
                                 player.Talker = null;
                                 // First phase, run once: new tiles at (23..24, 93..94), flipped
                                 // figures spawned, four smoke puffs, and the shake switched on.
-                                if (godsDone == false && doneHere == false)
+                                if (godsDone == false && godsFirstPhaseDone == false)
                                 {
                                     convertTile(23, 93, "226");
                                     convertTile(24, 93, "227");
@@ -1175,16 +1175,16 @@ namespace GameStateManagement.LevelStorage
                                     e1.spawnSmoke(new Vector2(2048, 5632), size);
 
                                     shaking = true;
-                                    doneHere = true;
+                                    godsFirstPhaseDone = true;
                                 }
-                                else if (doneHere == true)
+                                else if (godsFirstPhaseDone == true)
                                 {
                                     // Second phase: after 2 s, more sprites are spawned and four
                                     // god parts vanish in smoke.
                                     doneTimer.Update(gameTime.ElapsedGameTime.Milliseconds);
-                                    if (doneTimer.Done == true && anotherFuckingBool == false)
+                                    if (doneTimer.Done == true && godsSecondPhaseDone == false)
                                     {
-                                        anotherFuckingBool = true;
+                                        godsSecondPhaseDone = true;
                                         e1.spawnSmoke(new Vector2(1856, 5888), new Vector2(3, 3));
                                         entityFactory.getAvailableEnemy(new Vector2(29, 92), "754", this);
                                         entityFactory.getAvailableEnemy(new Vector2(30, 92), "755", this);
@@ -1197,7 +1197,7 @@ namespace GameStateManagement.LevelStorage
 
 
                                     }
-                                    else if (anotherFuckingBool == true && done2Timer.Done == false)
+                                    else if (godsSecondPhaseDone == true && done2Timer.Done == false)
                                     {
                                         // Third phase: after another 2 s there is more smoke, the
                                         // tiles are cleared to "0", and every enemy is removed
@@ -1241,7 +1241,7 @@ namespace GameStateManagement.LevelStorage
                                         if (done3Timer.Done == true)
                                         {
                                             shaking = false;
-                                            doneHere = false;
+                                            godsFirstPhaseDone = false;
                                             godsDone = true;
                                         }
                                     }
@@ -1306,7 +1306,7 @@ namespace GameStateManagement.LevelStorage
             //since the tiles are being treated as one tileSheet.
             //Frameless Tiles (unless they are water) will have their source rect
             //static.
-            Vector2 forTileChecking = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
+            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
             //shift in terms of NORMAL tilesize.
             Vector2 shift = GameStateManagement.GraphicsProcessing.Camera.offSet;
             // Camera offSet grows more negative as the view moves, so its absolute value over the
@@ -1357,7 +1357,7 @@ namespace GameStateManagement.LevelStorage
                         if (tiles[colUpdate, rowUpdate].Visible)
                         {
 
-                            Vector2 tilePosition = new Vector2((float)(colUpdate), (float)(rowUpdate)) * forTileChecking + GameStateManagement.GraphicsProcessing.Camera.offSet;
+                            Vector2 tilePosition = new Vector2(colUpdate, rowUpdate) * tileSize + GameStateManagement.GraphicsProcessing.Camera.offSet;
                             Entity tile = tiles[colUpdate, rowUpdate];
                             // Only tiles inside a margin around the 1280-pixel-wide view are
                             // animated.
@@ -1518,7 +1518,7 @@ namespace GameStateManagement.LevelStorage
         /// </summary>
         private void DrawTiles(SpriteBatch spriteBatch)
         {
-            Vector2 forTileChecking = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
+            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
             Vector2 shift = GameStateManagement.GraphicsProcessing.Camera.offSet;
             int leftColumnToUpdate = (int)System.Math.Abs((int)(shift.X / Global.TileWidth));
             int rightColumnToUpdate = leftColumnToUpdate + 22;
@@ -1549,7 +1549,7 @@ namespace GameStateManagement.LevelStorage
                     {
                         if (tiles[colUpdate, rowUpdate].Visible)
                         {
-                            Vector2 tilePosition = new Vector2(colUpdate, rowUpdate) * forTileChecking + GameStateManagement.GraphicsProcessing.Camera.offSet;
+                            Vector2 tilePosition = new Vector2(colUpdate, rowUpdate) * tileSize + GameStateManagement.GraphicsProcessing.Camera.offSet;
                             Entity tile = tiles[colUpdate, rowUpdate];
                             if (tilePosition.X > -300 && tilePosition.X < 1280 && tilePosition.Y > -256 && tilePosition.Y < 800)
                             {
