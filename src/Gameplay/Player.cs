@@ -975,7 +975,7 @@ namespace GameStateManagement.Gameplay
 
         public void OnCollisionRedux(Enemy collidedWith, GameTime gameTime)
         {
-            Rectangle tempBoundingRity = BoundingRectangle;
+            Rectangle bounds = BoundingRectangle;
 
             // Thrown enemies pass through the player except bullets, so a freshly thrown enemy
             // cannot immediately hurt or land on the thrower.
@@ -1031,8 +1031,8 @@ namespace GameStateManagement.Gameplay
                 }
                 else
                 {
-                    Rectangle collidedWithTempBoundingR = collidedWith.BoundingRectangle;
-                    Vector2 depth = tempBoundingRity.GetIntersectionDepth(collidedWithTempBoundingR);
+                    Rectangle collidedWithBounds = collidedWith.BoundingRectangle;
+                    Vector2 depth = bounds.GetIntersectionDepth(collidedWithBounds);
                     if (depth != Vector2.Zero)
                     {
                         collidedWith.touchingPlayer = true;
@@ -1058,11 +1058,11 @@ namespace GameStateManagement.Gameplay
                             // Standing on an enemy requires last frame's bottom to have been at or
                             // above its top, so falling onto it counts, but side contact never
                             // does.
-                            if (previousBottom <= collidedWithTempBoundingR.Top)
+                            if (previousBottom <= collidedWithBounds.Top)
                             {
                                 isOnEnemy = true;
                             }
-                            else if (previousTop <= collidedWithTempBoundingR.Bottom && previousTop >= collidedWithTempBoundingR.Top)
+                            else if (previousTop <= collidedWithBounds.Bottom && previousTop >= collidedWithBounds.Top)
                             {
                         
                                 //*************LEVEL 4 BOSS PART 2 UPDATE*************IF YOU BUMP YOUR HEAD INTO A SPIKE THEN BREAK IT*******************
@@ -1102,10 +1102,10 @@ namespace GameStateManagement.Gameplay
                                         // With vertical speed set to zero, this call lets a held
                                         // jump continue through the broken block.
                                         DoJump(direction.Y, gameTime);
-                                        Enemy leftLaze = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
-                                        Enemy rightLaze = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
-                                        leftLaze.PathMove = leftLaze.LeftBreakPath;
-                                        rightLaze.PathMove = rightLaze.RightBreakPath;
+                                        Enemy leftBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
+                                        Enemy rightBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
+                                        leftBit.PathMove = leftBit.LeftBreakPath;
+                                        rightBit.PathMove = rightBit.RightBreakPath;
                                         // The drilled block is cleared from the level array
                                         // directly, and the method returns, because collidedWith
                                         // is nulled here and is read again after this branch.
@@ -1231,7 +1231,7 @@ namespace GameStateManagement.Gameplay
                                 // The saved box is refreshed after the move. previousBottom,
                                 // written at the end, must describe the resolved position for next
                                 // frame's landing test.
-                                tempBoundingRity = BoundingRectangle;
+                                bounds = BoundingRectangle;
                                 // Only the first enemy stood on in a frame is kept. Update clears
                                 // standOnEnemy whenever isOnEnemy ended false.
                                 if (standOnEnemy == null)
@@ -1282,7 +1282,7 @@ namespace GameStateManagement.Gameplay
                                     collidedWith.Position.Y);
                                 }
                             }
-                            tempBoundingRity = BoundingRectangle;
+                            bounds = BoundingRectangle;
                             if (reallyIntersectsPlayer(collidedWith))
                             {
                                 processDamage(collidedWith);
@@ -1304,7 +1304,7 @@ namespace GameStateManagement.Gameplay
                         else if (collisionType == CollisionType.Impassable)
                         {
                             Position = new Vector2(Position.X + depth.X, Position.Y);
-                            tempBoundingRity = BoundingRectangle;
+                            bounds = BoundingRectangle;
                         }
                     }
                 }
@@ -1317,7 +1317,7 @@ namespace GameStateManagement.Gameplay
             }
             // This is overwritten by HandleCollisions as well. Whichever runs last in a frame sets
             // the landing reference for the next one.
-            previousBottom = tempBoundingRity.Bottom;
+            previousBottom = bounds.Bottom;
         }
 
         //BOUNCE WHEN ROPED INTO AN ENEMY KNOCK YOU UP
@@ -1487,16 +1487,16 @@ namespace GameStateManagement.Gameplay
 
         public override void HandleCollisions(GameTime gameTime)
         {
-            Rectangle tempBoundingR = BoundingRectangle;
+            Rectangle bounds = BoundingRectangle;
 
             //Get the B Rectangle of the Tiles that the player is in
-            int leftTile = (int)Math.Floor((float)tempBoundingR.Left / Global.TileWidth);
+            int leftTile = (int)Math.Floor((float)bounds.Left / Global.TileWidth);
             // Subtracting 1 after Ceiling keeps a right or bottom edge that lies exactly on a tile
             // boundary from pulling in the next tile. A right edge at 128 gives 128/64 = 2, so
             // tile 1.
-            int rightTile = (int)Math.Ceiling(((float)tempBoundingR.Right / Global.TileWidth)) - 1;
-            int topTile = (int)Math.Floor((float)tempBoundingR.Top / Global.TileHeight);
-            int bottomTile = (int)Math.Ceiling(((float)tempBoundingR.Bottom / Global.TileHeight)) - 1;
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Global.TileWidth)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Global.TileHeight);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Global.TileHeight)) - 1;
 
             // These flags are rebuilt from scratch every call. A ladder, water or door only counts
             // while a tile of that kind overlaps in this pass.
@@ -1523,7 +1523,7 @@ namespace GameStateManagement.Gameplay
                     {
                         //Get the tile's bounding rectangle and calculate the intersection depth
                         Rectangle tileBounds = level.GetBounds(x, y);
-                        Vector2 intersectionDepth = tempBoundingR.GetIntersectionDepth(tileBounds);
+                        Vector2 intersectionDepth = bounds.GetIntersectionDepth(tileBounds);
 
                         //True if there was a collision to resolve
                         if (intersectionDepth != Vector2.Zero)
@@ -1554,7 +1554,7 @@ namespace GameStateManagement.Gameplay
                                     if (collision == CollisionType.Impassable && (isOnSomething || isOnEnemy))
                                     {
                                         Position = new Vector2(Position.X, Position.Y + intersectionDepth.Y);
-                                        tempBoundingR = BoundingRectangle;
+                                        bounds = BoundingRectangle;
 
                                         // Standing on breakable type "421" adds this frame's
                                         // milliseconds of pressure, so it breaks after being stood
@@ -1586,13 +1586,13 @@ namespace GameStateManagement.Gameplay
                                     {
                                         isOnSomething = true;
                                         Position = new Vector2(Position.X, Position.Y + intersectionDepth.Y);
-                                        tempBoundingR = BoundingRectangle;
+                                        bounds = BoundingRectangle;
                                     }
                                 }
                                 else if (collision == CollisionType.Impassable)
                                 {
                                     Position = new Vector2(Position.X + intersectionDepth.X, Position.Y);
-                                    tempBoundingR = BoundingRectangle;
+                                    bounds = BoundingRectangle;
                                 }
                             }
                             else
@@ -1625,7 +1625,7 @@ namespace GameStateManagement.Gameplay
                                     if (collision == CollisionType.Impassable || isOnSomething || isOnEnemy)
                                     {
                                         Position = new Vector2(Position.X, Position.Y + intersectionDepth.Y);
-                                        tempBoundingR = BoundingRectangle;
+                                        bounds = BoundingRectangle;
 
                                         Entity breakAbleTest = level.GetEntity(x, y);
                                         if (breakAbleTest != null && breakAbleTest.Type == "421")
@@ -1646,7 +1646,7 @@ namespace GameStateManagement.Gameplay
                                 else if (collision == CollisionType.Impassable)
                                 {
                                     Position = new Vector2(Position.X + intersectionDepth.X, Position.Y);
-                                    tempBoundingR = BoundingRectangle;
+                                    bounds = BoundingRectangle;
                                 }
 
                             }
@@ -1658,7 +1658,7 @@ namespace GameStateManagement.Gameplay
                     {
                         //6-19-14 changed to any touching
                         Rectangle doorPortal = level.GetBounds(x, y);
-                        Vector2 intersectionDepth = tempBoundingR.GetIntersectionDepth(doorPortal);
+                        Vector2 intersectionDepth = bounds.GetIntersectionDepth(doorPortal);
                         if (intersectionDepth != Vector2.Zero)
                         {
                             //View Door Prompt
@@ -1672,9 +1672,9 @@ namespace GameStateManagement.Gameplay
                         // player's box overlaps that tile. The drift builds up when several water
                         // tiles overlap at once.
                         position = position + level.tiles[x, y].Direction;
-                        Rectangle streamLogic = level.GetBounds(x, y);
-                        Vector2 intersectionDepth = tempBoundingR.GetIntersectionDepth(streamLogic);
-                        if (intersectionDepth != Vector2.Zero && reallyIntersectsGrabbedCarriedEnemy(streamLogic))
+                        Rectangle waterBounds = level.GetBounds(x, y);
+                        Vector2 intersectionDepth = bounds.GetIntersectionDepth(waterBounds);
+                        if (intersectionDepth != Vector2.Zero && reallyIntersectsGrabbedCarriedEnemy(waterBounds))
                         {
                             if (grabbing && grabbedEnemy is Enemy && ((Enemy)grabbedEnemy).enemyType == EnemyType.Freezer
                                   || (carrying && carriedEnemy is Enemy && ((Enemy)carriedEnemy).enemyType == EnemyType.Freezer))
@@ -1720,7 +1720,7 @@ namespace GameStateManagement.Gameplay
                         // A ladder only counts within its middle 48 pixels, leaving 8 pixels at
                         // each side, so brushing the tile's edge does not start a climb.
                         Rectangle ladderTileCollision = new Rectangle(ladderTile.X + 8, ladderTile.Y, 48, 64);
-                        Vector2 intersectionDepth = tempBoundingR.GetIntersectionDepth(ladderTileCollision);
+                        Vector2 intersectionDepth = bounds.GetIntersectionDepth(ladderTileCollision);
                         if (intersectionDepth != Vector2.Zero)
                         {
                             //Player climbs this ladder
@@ -1731,7 +1731,7 @@ namespace GameStateManagement.Gameplay
             }
 
             //Save B bottom coordinate for enemy collision comparison across frames
-            previousBottom = tempBoundingR.Bottom;
+            previousBottom = bounds.Bottom;
         }
 
         private void logPosition()

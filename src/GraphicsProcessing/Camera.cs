@@ -48,7 +48,7 @@ namespace GameStateManagement.GraphicsProcessing
         {
             // Copied before offSet is overwritten, because SmoothStep below needs the previous
             // frame's value.
-            Vector2 tempOffset = new Vector2(offSet.X, offSet.Y);
+            Vector2 previousOffset = offSet;
 
             // The offset is the negated world position of the screen's left edge, and it puts the
             // player one tile left of centre. With screen width 1280, tile 32 and player X 2000:
@@ -66,7 +66,7 @@ namespace GameStateManagement.GraphicsProcessing
 
             // With amount 0.25, SmoothStep weights the target 0.25² × (3 - 0.5) = 0.15625, so the
             // camera eases about 16% of the way each frame instead of snapping.
-            offSet = Vector2.SmoothStep(tempOffset, offSet, 0.25f);
+            offSet = Vector2.SmoothStep(previousOffset, offSet, 0.25f);
 
             double x = offSet.X;
             double y = offSet.Y;
