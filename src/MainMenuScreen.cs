@@ -67,7 +67,7 @@ namespace GameStateManagement
             startPressed = false;
             // Update moves this up 0.85 per call while Y >= 0. From 720 that takes 848 calls and
             // ends at Y = -0.8, which the int cast draws at 0.
-            backgroundPosition = new Vector2(0, 720); //starts off the screen
+            backgroundPosition = new Vector2(0, Global.screenHeight); //starts off the screen
             fadeInColor = Color.Black;
         }
 
@@ -121,8 +121,7 @@ namespace GameStateManagement
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-            // Fixed 1280x720 destination, the same size as Global.screenWidth and screenHeight.
-            Rectangle backgroundDestination = new Rectangle((int)backgroundPosition.X, (int)backgroundPosition.Y, 1280, 720);
+            Rectangle backgroundDestination = new Rectangle((int)backgroundPosition.X, (int)backgroundPosition.Y, Global.screenWidth, Global.screenHeight);
             byte fade = TransitionAlpha;
 
             ///////////////////

@@ -136,7 +136,7 @@ namespace GameStateManagement
             // Alpha blended, so the darkened gameplay shows through the image's transparent parts.
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
-            spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, 1280, 720), Color.White);
+            spriteBatch.Draw(backgroundTexture, new Rectangle(0, 0, Global.screenWidth, Global.screenHeight), Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "PASSWORD: " + password, new Vector2(800, 305), Color.White);
             spriteBatch.End();
 

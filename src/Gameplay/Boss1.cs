@@ -115,7 +115,7 @@ namespace GameStateManagement.Gameplay
             eyeClosing.HoldLastFrame = true;
             eyeClosing.Looped = false;
             // Collision box: 3.5 tiles wide (224 px) by 11 tiles tall (704 px).
-            BoundingRectangle = new Rectangle(0, 0, 64 * 7 / 2, 64 * 11);
+            BoundingRectangle = new Rectangle(0, 0, Global.TileWidth * 7 / 2, Global.TileHeight * 11);
 
 
             // The chin starts 1000 px below the body. The Waiting state raises the body until it
@@ -135,7 +135,7 @@ namespace GameStateManagement.Gameplay
 
             // The eye and teeth are pinned to the body each frame. The eye sits at (3, 7) tiles
             // and the teeth sit 11 tiles down.
-            eye.Position = new Vector2(position.X + 3 * 64, position.Y + 7 * 64);
+            eye.Position = new Vector2(position.X + 3 * Global.TileWidth, position.Y + 7 * Global.TileHeight);
             // The body ignores gravity except in the death branch below, which sets gravity later
             // in the same frame.
             GravityFactor = new Vector2(0, 0);
@@ -144,7 +144,7 @@ namespace GameStateManagement.Gameplay
             // ---------- UPDATE TEETH POSITIONS ---------- //
             for (int i = 0; i < 4; ++i)
                 if (teeth[i] != null)
-                    teeth[i].Position = new Vector2(position.X + i * 64, position.Y + 11 * 64);
+                    teeth[i].Position = new Vector2(position.X + i * Global.TileWidth, position.Y + 11 * Global.TileHeight);
 
 
             // ---------- BOSS IS DEAD, FALL APART ---------- //
@@ -223,11 +223,11 @@ namespace GameStateManagement.Gameplay
 
                 // The chin is clamped 12 tiles below the body. Once it arrives, every remaining
                 // tooth splits into two pieces that fly left and right and is removed.
-                if (chin.Position.Y <= position.Y + 12 * 64)
+                if (chin.Position.Y <= position.Y + 12 * Global.TileHeight)
                 {
                     chin.PathMove = null;
                     chin.GravityFactor = new Vector2(0, 0);
-                    chin.Position = new Vector2(chin.Position.X, position.Y + 12 * 64);
+                    chin.Position = new Vector2(chin.Position.X, position.Y + 12 * Global.TileHeight);
                     for (int i = 0; i < 4; ++i)
                     {
 

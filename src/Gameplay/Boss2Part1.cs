@@ -335,7 +335,7 @@ namespace GameStateManagement.Gameplay
                     Enemy enemyRef = null;
 
                     //once postioned shoots towards the player
-                    enemyRef = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X, (this.position.Y + 64)), "AttackMode2Right", level);
+                    enemyRef = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X, this.position.Y + Global.TileHeight), "AttackMode2Right", level);
                     // The speed is in the direction of travel. The left-side spawn fires rightward
                     // at 500 and drops 64 pixels below the boss.
                     enemyRef.Direction = new Vector2(500, 0);
@@ -359,7 +359,7 @@ namespace GameStateManagement.Gameplay
                     spawnSmoke(position, new Vector2(6, 6));
                     Enemy enemyRef = null;
                     //once postioned shoots towards the player
-                    enemyRef = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X, (this.position.Y + 64)), "AttackMode2Left", level);
+                    enemyRef = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X, this.position.Y + Global.TileHeight), "AttackMode2Left", level);
                     enemyRef.Direction = new Vector2(-500, 0);
                     enemyRef.GravityFactor = new Vector2(1, 0);
                 }
@@ -424,8 +424,8 @@ namespace GameStateManagement.Gameplay
                     // A random y from the boss top to 196 pixels below, snapped down to a multiple
                     // of 64. For example, 1000 / 64 = 15, then 15 * 64 = 960, so shots line up
                     // with 64-pixel rows.
-                    int y1 = Global.rnd.Next((int)position.Y, (int)position.Y + 196) / 64;
-                    y1 = y1 * 64;
+                    int y1 = Global.rnd.Next((int)position.Y, (int)position.Y + 196) / Global.TileHeight;
+                    y1 = y1 * Global.TileHeight;
                     Vector2 fireLocation = new Vector2(this.position.X, y1);
 
                     // In this phase facing is set only when a shot fires, not every frame as in

@@ -142,7 +142,7 @@ namespace GameStateManagement.Gameplay
 
                     //Spawn blocks at the middle eyes
                     for (int i = 1; i < eyes.Length -1; i++)
-                        level.entityFactory.getAvailableEnemy((eyes[i].Position / 64), "8", level);
+                        level.entityFactory.getAvailableEnemy((eyes[i].Position / Global.TileWidth), "8", level);
                     
                 }
                 else

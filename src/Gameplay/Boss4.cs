@@ -305,15 +305,15 @@ namespace GameStateManagement.Gameplay
                     // offsets from the player's tile column.
                     int x1 = level.random.Next(41, 52);
                     //raining
-                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / 64) - 4, 84), "FallingSpike", level);
+                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / Global.TileWidth) - 4, 84), "FallingSpike", level);
                     int x2 = level.random.Next(41, 55);
-                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / 64) + 4, 84), "FallingSpike", level);
+                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / Global.TileWidth) + 4, 84), "FallingSpike", level);
                     int x3 = level.random.Next(45, 60);
-                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / 64) - 8, 84), "FallingSpike", level);
+                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / Global.TileWidth) - 8, 84), "FallingSpike", level);
                     int x4 = level.random.Next(50, 65);
-                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / 64) + 8, 84), "FallingSpike", level);
+                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / Global.TileWidth) + 8, 84), "FallingSpike", level);
                     int x5 = level.random.Next(55, 70);
-                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / 64) + 10, 84), "FallingSpike", level);
+                    level.entityFactory.getAvailableEnemy(new Vector2((level.Player.Position.X / Global.TileWidth) + 10, 84), "FallingSpike", level);
                     spikeCount += 5;
                     // This requires an exact match. Five spikes every 3000 ms reach 30 after six
                     // drops, about 18 seconds.
@@ -358,8 +358,8 @@ namespace GameStateManagement.Gameplay
                 level.currentLayer = level.layers[1];
                 // Spawns a "663" on a random tile within 5 tiles of the boss's top-left corner,
                 // once per update, until the sound ends.
-                int x = Global.rnd.Next((int)position.X / 64, (int)(position.X / 64) + 5);
-                int y = Global.rnd.Next((int)position.Y / 64, (int)(position.Y / 64) + 5);
+                int x = Global.rnd.Next((int)position.X / Global.TileWidth, (int)(position.X / Global.TileWidth) + 5);
+                int y = Global.rnd.Next((int)position.Y / Global.TileHeight, (int)(position.Y / Global.TileHeight) + 5);
                 Enemy infrontOfBoss = level.entityFactory.getAvailableEnemy(new Vector2(x, y), "663", level);
                 // A slightly lower layer than the boss, so the spawned object sorts relative to it
                 // by layer depth.

@@ -1331,10 +1331,10 @@ namespace GameStateManagement.Gameplay
                                 // The two pieces are requested at Position divided by 64, and one
                                 // is sent along each break path so they fly apart.
                                 Enemy enemy1 = level.entityFactory.getAvailableEnemy(
-                                    this.Position / 64f, "180", level);
+                                    this.Position / Global.TileWidth, "180", level);
 
                                 Enemy enemy2 = level.entityFactory.getAvailableEnemy(
-                                    this.Position / 64f, "180", level);
+                                    this.Position / Global.TileWidth, "180", level);
 
                                 enemy1.PathMove = enemy1.LeftBreakPath;
                                 enemy2.PathMove = enemy2.RightBreakPath;
@@ -1547,12 +1547,12 @@ namespace GameStateManagement.Gameplay
                     origin, scale, spriteEffects, layer);
 
                 //draw origin bullet
-                spriteBatch.Draw(texture, position + GameStateManagement.GraphicsProcessing.Camera.offSet + shakeValue, new Rectangle(15 * 64, 4 * 64, 64, 64), Color.Black,
+                spriteBatch.Draw(texture, position + GameStateManagement.GraphicsProcessing.Camera.offSet + shakeValue, new Rectangle(15 * Global.TileWidth, 4 * Global.TileHeight, Global.TileWidth, Global.TileHeight), Color.Black,
                     0f, Vector2.Zero, Vector2.One, spriteEffects, layer + 0.000001f);
 
                 //draw the predicted hit box of the collision object
                 spriteBatch.Draw(texture, new Rectangle(BoundingRectangle.X + (int)GameStateManagement.GraphicsProcessing.Camera.offSet.X, BoundingRectangle.Y + (int)GameStateManagement.GraphicsProcessing.Camera.offSet.Y, this.BoundingRectangle.Width,
-                    BoundingRectangle.Height), new Rectangle(15 * 64, 4 * 64, 64, 64), Color.Pink,
+                    BoundingRectangle.Height), new Rectangle(15 * Global.TileWidth, 4 * Global.TileHeight, Global.TileWidth, Global.TileHeight), Color.Pink,
                      0f, Vector2.Zero, this.spriteEffects, layer + 0.000001f);
 
             }

@@ -220,7 +220,7 @@ namespace GameStateManagement.Gameplay
 
             freezeTimer = new TimerCustom(5000);
 
-            localBounds = new Rectangle(0, 0, 64, 64);
+            localBounds = new Rectangle(0, 0, Global.TileWidth, Global.TileHeight);
         }
 
         public virtual void Update(GameTime gameTime)
@@ -733,7 +733,7 @@ namespace GameStateManagement.Gameplay
             // entities built by the constructor alone.
             breakTimer = new TimerCustom(750);
             freezeTimer = new TimerCustom(5000);
-            localBounds = new Rectangle(0, 0, 64, 64);
+            localBounds = new Rectangle(0, 0, Global.TileWidth, Global.TileHeight);
 
 
         }

@@ -550,8 +550,8 @@ namespace GameStateManagement.Gameplay
                     throwPosition = new Vector2(BoundingRectangle.Left - 16, this.position.Y - carriedEnemy.BoundingRectangle.Height * 1.1f);
                 }
                 //CHECK IF TILES ARE IMPASSIBLE
-                if (level.GetCollision((int)throwPosition.X / Global.TileWidth, ((int)throwPosition.Y + 64) / Global.TileHeight) != CollisionType.Impassable
-                    && level.GetCollision((int)throwPosition.X / Global.TileWidth + direction, ((int)throwPosition.Y + 64) / Global.TileHeight) != CollisionType.Impassable)
+                if (level.GetCollision((int)throwPosition.X / Global.TileWidth, ((int)throwPosition.Y + Global.TileHeight) / Global.TileHeight) != CollisionType.Impassable
+                    && level.GetCollision((int)throwPosition.X / Global.TileWidth + direction, ((int)throwPosition.Y + Global.TileHeight) / Global.TileHeight) != CollisionType.Impassable)
                 {
                     carrying = false;
                     carriedEnemy.Position = throwPosition;
@@ -1070,9 +1070,9 @@ namespace GameStateManagement.Gameplay
                                 {
                                     this.takeDamage(1);
                                     level.removeEnemyFromEnemies(collidedWith);
-                                    Enemy bit = level.entityFactory.getAvailableEnemy(new Vector2(position.X / 64, position.Y / 64 - 1), "BrokenSpike1", level);
+                                    Enemy bit = level.entityFactory.getAvailableEnemy(new Vector2(position.X / Global.TileWidth, position.Y / Global.TileHeight - 1), "BrokenSpike1", level);
                                     bit.Texture = level.boss1Texture;
-                                    Enemy bit2 = level.entityFactory.getAvailableEnemy(new Vector2(position.X / 64 + 1, position.Y / 64 - 1), "BrokenSpike2", level);
+                                    Enemy bit2 = level.entityFactory.getAvailableEnemy(new Vector2(position.X / Global.TileWidth + 1, position.Y / Global.TileHeight - 1), "BrokenSpike2", level);
                                     bit2.Texture = level.boss1Texture;
                                 }
                                 if (collidedWith.enemyMoveType == EnemyMoveType.Jumper)
@@ -1102,8 +1102,8 @@ namespace GameStateManagement.Gameplay
                                         // With vertical speed set to zero, this call lets a held
                                         // jump continue through the broken block.
                                         DoJump(direction.Y, gameTime);
-                                        Enemy leftBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
-                                        Enemy rightBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / 64, "180", level);
+                                        Enemy leftBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / Global.TileWidth, "180", level);
+                                        Enemy rightBit = level.entityFactory.getAvailableEnemy(collidedWith.Position / Global.TileWidth, "180", level);
                                         leftBit.PathMove = leftBit.LeftBreakPath;
                                         rightBit.PathMove = rightBit.RightBreakPath;
                                         // The drilled block is cleared from the level array
@@ -1755,8 +1755,8 @@ namespace GameStateManagement.Gameplay
             {
                 // A stored position is mapped to tiles of 64 pixels. The row is rounded up, so a y
                 // of 65 gives row 2.
-                int nextX = (int)myPositions[i].X / 64;
-                int nextTile = (int)Math.Ceiling(myPositions[i].Y / 64);
+                int nextX = (int)myPositions[i].X / Global.TileWidth;
+                int nextTile = (int)Math.Ceiling(myPositions[i].Y / Global.TileHeight);
                 Rectangle nextTileBounds = level.GetBounds(nextX, nextTile);
                 if (!nextTileBounds.Intersects(this.BoundingRectangle))
                 {

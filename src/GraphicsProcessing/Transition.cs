@@ -78,30 +78,29 @@ namespace GameStateManagement.GraphicsProcessing
 
             if (transitionType == TransitionType.LeftToRight)
             {
-                // The thresholds assume a 1280 by 720 screen. The wipe is done once it has moved a
-                // full screen width or height from 0.
-                if (position.X > 1280)
+                // The wipe is done once it has moved a full screen width or height from 0.
+                if (position.X > Global.screenWidth)
                 {
                     reachedLocation = true;
                 }
             }
             else if (transitionType == TransitionType.RightToLeft)
             {
-                if (position.X < -1280)
+                if (position.X < -Global.screenWidth)
                 {
                     reachedLocation = true;
                 }
             }
             else if (transitionType == TransitionType.TopToBottom)
             {
-                if (position.Y > 720)
+                if (position.Y > Global.screenHeight)
                 {
                     reachedLocation = true;
                 }
             }
             else if (transitionType == TransitionType.BottomToTop)
             {
-                if (position.Y < -720)
+                if (position.Y < -Global.screenHeight)
                 {
                     reachedLocation = true;
                 }

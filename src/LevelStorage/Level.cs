@@ -1361,7 +1361,7 @@ namespace GameStateManagement.LevelStorage
                             Entity tile = tiles[colUpdate, rowUpdate];
                             // Only tiles inside a margin around the 1280-pixel-wide view are
                             // animated.
-                            if (tilePosition.X > -300 && tilePosition.X < 1280 && tilePosition.Y > -128 && tilePosition.Y < 800)
+                            if (tilePosition.X > -300 && tilePosition.X < Global.screenWidth && tilePosition.Y > -128 && tilePosition.Y < 800)
                             {
                                 // These are the animated water types; every other tile keeps a
                                 // static source rectangle.
@@ -1397,7 +1397,7 @@ namespace GameStateManagement.LevelStorage
                     {
 
                         //check  bounds haven't fallen into death.
-                        if (enemies[i].Position.Y > height * 64 && enemies[i].enemyType != EnemyType.Boss3Eye)
+                        if (enemies[i].Position.Y > height * Global.TileHeight && enemies[i].enemyType != EnemyType.Boss3Eye)
                         {
                             entityFactory.makeInvisible(enemies[i]);
                             enemies[i] = null;
@@ -1551,7 +1551,7 @@ namespace GameStateManagement.LevelStorage
                         {
                             Vector2 tilePosition = new Vector2(colUpdate, rowUpdate) * tileSize + GameStateManagement.GraphicsProcessing.Camera.offSet;
                             Entity tile = tiles[colUpdate, rowUpdate];
-                            if (tilePosition.X > -300 && tilePosition.X < 1280 && tilePosition.Y > -256 && tilePosition.Y < 800)
+                            if (tilePosition.X > -300 && tilePosition.X < Global.screenWidth && tilePosition.Y > -256 && tilePosition.Y < 800)
                             {
                                 // Any level colour other than White (set by FlashAll) overrides
                                 // each tile's own colour.
@@ -1733,7 +1733,7 @@ namespace GameStateManagement.LevelStorage
                 {
                     // The 64×64 cell just above each water tile is tested. At most one enemy is
                     // frozen per cell, and it is pushed out by the overlap depth.
-                    Rectangle thisOne = new Rectangle((int)(toFreezeList[i].Position.X), (int)toFreezeList[i].Position.Y - 64, 64, 64);
+                    Rectangle thisOne = new Rectangle((int)toFreezeList[i].Position.X, (int)toFreezeList[i].Position.Y - Global.TileHeight, Global.TileWidth, Global.TileHeight);
                     if (enemies[x2] != null)
                     {
                         if (enemies[x2].BoundingRectangle.Intersects(thisOne))
@@ -1755,7 +1755,7 @@ namespace GameStateManagement.LevelStorage
             for (int i = 0; i < toFreezeList.Count; i++)
             {
 
-                Rectangle thisOne = new Rectangle((int)(toFreezeList[i].Position.X), (int)toFreezeList[i].Position.Y - 64, 64, 64);
+                Rectangle thisOne = new Rectangle((int)toFreezeList[i].Position.X, (int)toFreezeList[i].Position.Y - Global.TileHeight, Global.TileWidth, Global.TileHeight);
                 if (player != null)
                 {
                     if (player.BoundingRectangle.Intersects(thisOne))

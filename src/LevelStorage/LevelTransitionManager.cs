@@ -619,67 +619,67 @@ namespace GameStateManagement.LevelStorage
             {
                    #region Level1 and Level2
                 case "Level1Update1.TXT":
-                    if (location.Y == 8 * 64 && location.X > 11600 && location.X < 11700)
+                    if (location.Y == 8 * Global.TileHeight && location.X > 11600 && location.X < 11700)
                     {
                         return "Level1Tower.TXT";
                     }
                     break;
                 case "Level1Tower.TXT":
-                    if (location.Y == 45 * 64 && location.X > 548 && location.X < 630)
+                    if (location.Y == 45 * Global.TileHeight && location.X > 548 && location.X < 630)
                     {
                         return "Level1Outside.TXT";
                     }
                     break;
                 case "Level1Outside.TXT":
-                    if (location.Y == 17 * 64 && location.X > 350 && location.X < 450)
+                    if (location.Y == 17 * Global.TileHeight && location.X > 350 && location.X < 450)
                     {
                         return "Level1TowerTop.TXT";
                     }
                     break;
                 case "Level1TowerTop.TXT":
-                    if (location.Y == 17 * 64 && location.X > 350 && location.X < 450)
+                    if (location.Y == 17 * Global.TileHeight && location.X > 350 && location.X < 450)
                     {
                         return "Level1TowerTopSecret.TXT";
                     }
                     break;
                 case "Level1TowerTopSecret.TXT":
-                    if (location.Y == 17 * 64 && location.X > 350 && location.X < 450)
+                    if (location.Y == 17 * Global.TileHeight && location.X > 350 && location.X < 450)
                     {
                         return "Level1OutsideShaking.TXT";
                     }
                     break;
                 case "Level1OutsideShaking.TXT":
-                    if (location.Y == 55 * 64 && location.X > 530 && location.X < 630)
+                    if (location.Y == 55 * Global.TileHeight && location.X > 530 && location.X < 630)
                     {
                         return "Level1TowerShaking.TXT";
                     }
                     break;
                 case "Level1TowerShaking.TXT":
-                    if (location.Y == 79 * 64 && location.X > 530 && location.X < 630)
+                    if (location.Y == 79 * Global.TileHeight && location.X > 530 && location.X < 630)
                     {
                         return "Level1TowerBottom.TXT";
                     }
                     break;
                 case "Level1TowerBottom.TXT":
-                    if (location.Y == 58 * 64 && location.X > 280 && location.X < 380)
+                    if (location.Y == 58 * Global.TileHeight && location.X > 280 && location.X < 380)
                     {
                         return "Level1TowerBottom2.TXT";
                     }
                     break;
                 case "Level1TowerBottom2.TXT":
-                    if (location.Y == 76 * 64 && location.X > 300 && location.X < 400)
+                    if (location.Y == 76 * Global.TileHeight && location.X > 300 && location.X < 400)
                     {
                         return "Level1BottomBossRoom.TXT";
                     }
                     break;
                 case "Level1BottomBossRoom.TXT":
-                    if (location.Y == 27 * 64 && location.X > 480 && location.X < 580)
+                    if (location.Y == 27 * Global.TileHeight && location.X > 480 && location.X < 580)
                     {
                         return "Level1TowerTopSecret2.TXT";
                     }
                     break;
                 case "Level1TowerTopSecret2.TXT":
-                    if (location.Y == 15 * 64 && location.X > 850 && location.X < 950)
+                    if (location.Y == 15 * Global.TileHeight && location.X > 850 && location.X < 950)
                     {
                         return "Level1ThroneRoom1.TXT";
                     }
@@ -729,13 +729,13 @@ namespace GameStateManagement.LevelStorage
                     }
                     break;
                 case "Level2Part6.TXT":
-                    if (location.Y == 94 * 64 && location.X >= 50 * Global.TileWidth && location.X <= 53 * Global.TileWidth)
+                    if (location.Y == 94 * Global.TileHeight && location.X >= 50 * Global.TileWidth && location.X <= 53 * Global.TileWidth)
                     {
                         return "Level2Secret.TXT";
                     }
                     break;
                 case "Level2Secret.TXT":
-                    if (location.Y == 16 * 64 && location.X >= 14 * Global.TileWidth && location.X <= 17 * Global.TileWidth)
+                    if (location.Y == 16 * Global.TileHeight && location.X >= 14 * Global.TileWidth && location.X <= 17 * Global.TileWidth)
                     {
                         return "Level2ThroneRoom1.TXT";
                     }
@@ -807,14 +807,14 @@ namespace GameStateManagement.LevelStorage
                     }
                     break;
                 case "Level3Part7.TXT":
-                    if (location.Y == 43 * 64 && 
+                    if (location.Y == 43 * Global.TileHeight && 
                         location.X >= 28 * Global.TileWidth && location.X <= 30 * Global.TileWidth)
                     {
                         return "Level3Secret.TXT";
                     }
                     break;
                 case "Level3Secret.TXT":
-                    if (location.Y == 16 * 64 && location.X >= 14 * Global.TileWidth &&
+                    if (location.Y == 16 * Global.TileHeight && location.X >= 14 * Global.TileWidth &&
                         location.X <= 17 * Global.TileWidth)
                     {
                         return "Level3ThroneRoom1.TXT";
@@ -823,42 +823,42 @@ namespace GameStateManagement.LevelStorage
 	              #endregion
                    #region Level4
                 case "Level4Part1.TXT":
-                    if (location.Y == 7 * 64 && location.X >= 44 * Global.TileWidth &&
+                    if (location.Y == 7 * Global.TileHeight && location.X >= 44 * Global.TileWidth &&
                         location.X <= 47 * Global.TileWidth)
                     {
                         return "Level4Part2.TXT";
                     }
                     break;
                 case "Level4Part2.TXT":
-                    if (location.Y == 8* 64 && location.X >= 22 * Global.TileWidth &&
+                    if (location.Y == 8 * Global.TileHeight && location.X >= 22 * Global.TileWidth &&
                         location.X <= 25 * Global.TileWidth)
                     {
                         return "Level4Part3.TXT";
                     }
                     break;
                 case "Level4Part3.TXT":
-                    if (location.Y == 3 * 64 && location.X >= 19 * Global.TileWidth &&
+                    if (location.Y == 3 * Global.TileHeight && location.X >= 19 * Global.TileWidth &&
                                location.X <= 22 * Global.TileWidth)
                     {
                         return "Level4Part4.TXT";
                     }
                     break;
                 case "Level4Part4.TXT":
-                    if (location.Y == 31 * 64 && location.X >= 40 * Global.TileWidth &&
+                    if (location.Y == 31 * Global.TileHeight && location.X >= 40 * Global.TileWidth &&
                         location.X <= 43 * Global.TileWidth)
                     {
                         return "Level4Part5.TXT";
                     }
                     break;
                 case "Level4Part5.TXT":
-                    if (location.Y == 3 * 64 && location.X >= 21 * Global.TileWidth &&
+                    if (location.Y == 3 * Global.TileHeight && location.X >= 21 * Global.TileWidth &&
     location.X <= 24 * Global.TileWidth)
                     {
                         return "Level4Part6.TXT";
                     }
                     break;
                 case "Level4Part7.TXT":
-                    if (location.Y == 93 * 64 && location.X >= 55 * Global.TileWidth &&
+                    if (location.Y == 93 * Global.TileHeight && location.X >= 55 * Global.TileWidth &&
                         location.X <= 58 * Global.TileWidth)
                     {
                         // Sentinel value rather than a stage file. getCode and the other lookups
