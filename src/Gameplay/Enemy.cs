@@ -272,7 +272,7 @@ namespace GameStateManagement.Gameplay
 
             int localWidth = width;
             int localX = (width - localWidth) / 2;
-            int localHeight = (int)(height);
+            int localHeight = height;
             int localY = height - localHeight;
             this.localBounds = new Rectangle(localX, localY, localWidth, localHeight);
 
@@ -1685,9 +1685,9 @@ namespace GameStateManagement.Gameplay
             // A reused enemy gets bounds 4 px narrower on each side, at full height. For example,
             // a 64x64 frame gives (4, 0, 56, 64). This differs from the full-frame bounds set in
             // the constructor.
-            int localWidth = width - (8);
-            int localX = (4);
-            int localHeight = (int)(height);
+            int localWidth = width - 8;
+            int localX = 4;
+            int localHeight = height;
             int localY = height - localHeight;
             this.localBounds = new Rectangle(localX, localY, localWidth, localHeight);
         }

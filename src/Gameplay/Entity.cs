@@ -267,16 +267,16 @@ namespace GameStateManagement.Gameplay
         {
             // Get the player's bounding rectangle and find neighboring tiles.
             Rectangle bounds = BoundingRectangle;
-            // Tile columns come from the horizontal bounds and tile rows from the vertical ones,
-            // despite the top/bottom names. The right edge uses Ceiling minus one so a box ending
-            // exactly on a tile border does not reach into the next column; with a tile width of
-            // 64, Right = 128 gives column 1, not 2.
-            int topTile = (int)Math.Floor((float)bounds.Left / (float)Global.TileWidth);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Right / (float)Global.TileWidth)) - 1;
+            // Tile columns come from the horizontal bounds and tile rows from the vertical ones.
+            // The right edge uses Ceiling minus one so a box ending exactly on a tile border does
+            // not reach into the next column; with a tile width of 64, Right = 128 gives column 1,
+            // not 2.
+            int leftTile = (int)Math.Floor((float)bounds.Left / Global.TileWidth);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Global.TileWidth)) - 1;
             // Rows are the vertical counterpart: Top = 70 and Bottom = 134 with a tile height of
             // 64 give rows 1 through 2.
-            int leftTile = (int)Math.Floor((float)bounds.Top / (float)Global.TileHeight);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Bottom / (float)Global.TileHeight)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Global.TileHeight);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Global.TileHeight)) - 1;
 
             // Landing is judged against the state from the previous call, so the landing sound
             // only plays on the first frame of contact, not on every frame spent standing.
@@ -297,9 +297,9 @@ namespace GameStateManagement.Gameplay
                 return;
 
             // For each potentially colliding tile,
-            for (int y = leftTile; y <= rightTile; ++y)
+            for (int y = topTile; y <= bottomTile; ++y)
             {
-                for (int x = topTile; x <= bottomTile; ++x)
+                for (int x = leftTile; x <= rightTile; ++x)
                 {
                     // If this tile is collidable,
                     CollisionType tileCollision = level.GetCollision(x, y);

@@ -1312,10 +1312,10 @@ namespace GameStateManagement.LevelStorage
             // Camera offSet grows more negative as the view moves, so its absolute value over the
             // tile size gives the first visible column. For example, with an offset of -700 and
             // 64-pixel tiles, 700/64 truncates to 10, so columns 10..31 are updated.
-            int leftColumnToUpdate = (System.Math.Abs((int)(shift.X / Global.TileWidth)));
+            int leftColumnToUpdate = System.Math.Abs((int)(shift.X / Global.TileWidth));
             // 22 columns and 13 rows cover the screen plus a partial tile on each edge.
             int rightColumnToUpdate = leftColumnToUpdate + 22;
-            int topRowToUpdate = (System.Math.Abs((int)(shift.Y / Global.TileWidth)));
+            int topRowToUpdate = System.Math.Abs((int)(shift.Y / Global.TileHeight));
             int bottomRowToUpdate = topRowToUpdate + 13;
             if (leftColumnToUpdate < 0)
             {
@@ -1501,7 +1501,7 @@ namespace GameStateManagement.LevelStorage
             // Hearts stack downward 70 pixels apart from y 40; at -1 or 0 hearts none are drawn.
             for (int i = 0; i < Player.NumberOfHearts; i++)
             {
-                spriteBatch.Draw(heartTexture, new Vector2(1100, 40 + (i * 70)), new Rectangle?(heartAnimation.SourceRectangle), Color.White, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, Global.playerLayer);
+                spriteBatch.Draw(heartTexture, new Vector2(1100, 40 + (i * 70)), heartAnimation.SourceRectangle, Color.White, 0f, Vector2.Zero, Vector2.One, SpriteEffects.None, Global.playerLayer);
             }
             if (stageName == "Level1BottomBossRoom.TXT")
             {
@@ -1520,9 +1520,9 @@ namespace GameStateManagement.LevelStorage
         {
             Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
             Vector2 shift = GameStateManagement.GraphicsProcessing.Camera.offSet;
-            int leftColumnToUpdate = (int)System.Math.Abs((int)(shift.X / Global.TileWidth));
+            int leftColumnToUpdate = System.Math.Abs((int)(shift.X / Global.TileWidth));
             int rightColumnToUpdate = leftColumnToUpdate + 22;
-            int topRowToUpdate = (int)System.Math.Abs((int)(shift.Y / Global.TileWidth));
+            int topRowToUpdate = System.Math.Abs((int)(shift.Y / Global.TileHeight));
             int bottomRowToUpdate = topRowToUpdate + 13;
             if (leftColumnToUpdate < 0)
             {
@@ -1557,11 +1557,11 @@ namespace GameStateManagement.LevelStorage
                                 // each tile's own colour.
                                 if (color != Color.White)
                                 {
-                                    spriteBatch.Draw(tile.Texture, tilePosition + shakeValue, new Rectangle?(tile.SourceRectangle), color, tile.Rotation, tile.Origin, tile.Scale, tile.SpriteEffectsRef, Global.entityLayer);
+                                    spriteBatch.Draw(tile.Texture, tilePosition + shakeValue, tile.SourceRectangle, color, tile.Rotation, tile.Origin, tile.Scale, tile.SpriteEffectsRef, Global.entityLayer);
                                 }
                                 else
                                 {
-                                    spriteBatch.Draw(tile.Texture, tilePosition + shakeValue, new Rectangle?(tile.SourceRectangle), tile.Color, tile.Rotation, tile.Origin, tile.Scale, tile.SpriteEffectsRef, Global.entityLayer);
+                                    spriteBatch.Draw(tile.Texture, tilePosition + shakeValue, tile.SourceRectangle, tile.Color, tile.Rotation, tile.Origin, tile.Scale, tile.SpriteEffectsRef, Global.entityLayer);
                                 }
                             }
 
