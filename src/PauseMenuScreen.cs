@@ -90,9 +90,7 @@ namespace GameStateManagement
 
         void OnRetry(object sender, PlayerIndexEventArgs e)
         {
-            Vector2 thisVector = LevelTransitionManager.getPlayerPosition("", level.StageName);
-
-            level.Player.Position = thisVector;
+            level.Player.Position = LevelTransitionManager.getPlayerPosition("", level.StageName);
             level.setStage(level.StageName);
             ExitScreen();
         }

@@ -753,114 +753,96 @@ namespace GameStateManagement.Gameplay
                     {
                         // The first branch is taken for this target whatever the current stage is.
                         // The other branches require the pair to match.
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//LEVEL ONE GROUND FLOOR TO TOWER ENTRANCE
                     else if (currentStage == "Level1Update1.TXT" && nextLevel == "Level1Tower.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//TOWER ENTRANCE TO OUTSIDE
                     else if (currentStage == "Level1Tower.TXT" && nextLevel == "Level1Outside.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//OUTSIDE TO EXIT OPENING
                     else if (currentStage == "Level1Outside.TXT" && nextLevel == "Level1TowerTop.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//TOWER TOP TO SECRET ROOM
                     else if (currentStage == "Level1TowerTop.TXT" && nextLevel == "Level1TowerTopSecret.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//SECRET ROOM TO SHAKING OUTSIDE
                     else if (currentStage == "Level1TowerTopSecret.TXT" && nextLevel == "Level1OutsideShaking.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//EVENT TWO OUTSIDE TO EVENT2
                     else if (currentStage == "Level1OutsideShaking.TXT" && nextLevel == "Level1TowerShaking.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//EVENT TWO SHAKE TO EVENT2
                     else if (currentStage == "Level1TowerShaking.TXT" && nextLevel == "Level1TowerBottom.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level1TowerBottom.TXT" && nextLevel == "Level1TowerBottom2.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//TO BOSS ROOM
                     else if (currentStage == "Level1TowerBottom2.TXT" && nextLevel == "Level1BottomBossRoom.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }//FROM BOSS ROOM
                     else if (currentStage == "Level1BottomBossRoom.TXT" && nextLevel == "Level1TowerTopSecret2.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level1TowerTopSecret2.TXT" && nextLevel == "Level1ThroneRoom1.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level2Part6.TXT" && nextLevel == "Level2Secret.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level2Secret.TXT" && nextLevel == "Level2ThroneRoom1.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
 
 
                     else if (currentStage == "Level3Secret.TXT" && nextLevel == "Level3ThroneRoom1.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
 
                     // FOR COMBINED ENDGAME
                     else if (currentStage == "Level2ThroneRoom1.TXT" && nextLevel == "Level3Part1.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level3ThroneRoom1.TXT" && nextLevel == "Level4Part1.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level3Part7.TXT" && nextLevel == "Level3Secret.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
 
@@ -868,32 +850,27 @@ namespace GameStateManagement.Gameplay
 
                     else if (currentStage == "Level4Part1.TXT" && nextLevel == "Level4Part2.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level4Part2.TXT" && nextLevel == "Level4Part3.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level4Part3.TXT" && nextLevel == "Level4Part4.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level4Part4.TXT" && nextLevel == "Level4Part5.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (currentStage == "Level4Part5.TXT" && nextLevel == "Level4Part6.TXT")
                     {
-                        Vector2 nextPos = LevelTransitionManager.getPlayerPosition("", nextLevel);
-                        level.Player.Position = nextPos;
+                        level.Player.Position = LevelTransitionManager.getPlayerPosition("", nextLevel);
                         level.setStage(nextLevel);
                     }
                     else if (nextLevel == "EndTheGame")

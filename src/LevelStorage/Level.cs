@@ -631,8 +631,7 @@ namespace GameStateManagement.LevelStorage
                 {
                     // The player is moved to the entry point of the new stage before setStage
                     // runs, so the new camera is built around the new position.
-                    Vector2 newVector = LevelTransitionManager.getPlayerPosition(stageName, newStage);
-                    Player.Position = newVector;
+                    Player.Position = LevelTransitionManager.getPlayerPosition(stageName, newStage);
                     setStage(newStage);
                     // Callers must stop using the old tile data when they get SwitchLevels,
                     // because the grid has been replaced by then.
@@ -1015,8 +1014,7 @@ namespace GameStateManagement.LevelStorage
                                     if (shakeTimer.Done == true)
                                     {
                                         shaking = false;
-                                        Vector2 newVector = LevelTransitionManager.getPlayerPosition(stageName, "Level4Part7.TXT");
-                                        Player.Position = newVector;
+                                        Player.Position = LevelTransitionManager.getPlayerPosition(stageName, "Level4Part7.TXT");
                                         setStage("Level4Part7.TXT");
 
                                     }
