@@ -77,10 +77,9 @@ namespace GameStateManagement
             {
                 if (password[i] == '-')
                 {
-                    char[] temp = letter.ToCharArray();
                     // Insert then Remove keeps the length at four, e.g. "AB--" + C gives "ABC--"
                     // then "ABC-".
-                    password = password.Insert(i, temp[0].ToString());
+                    password = password.Insert(i, letter[0].ToString());
                     password = password.Remove(i + 1, 1);
                     break;
                 }

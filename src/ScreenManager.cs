@@ -466,7 +466,7 @@ namespace GameStateManagement
             // I do not know if this will work when the game is installed on an X360.
             filePath = Path.Combine(AppContext.BaseDirectory, "Content/" + filePath);
 
-            int numRows, numCells;
+            int numCols, numRows;
             List<String> lines = new List<String>();
             using (StreamReader sr = new StreamReader(filePath))
             {
@@ -474,12 +474,12 @@ namespace GameStateManagement
 
                 String line = sr.ReadLine();
                 // The header needs two bracketed sizes. For "name[40][23]" the parts are "name",
-                // "40", "", "23", so numCells is 40 and numRows is 23.
+                // "40", "", "23", so numRows is 40 and numCols is 23.
                 String[] splitArray = line.Split('[', ']');
 
                 // A non-numeric size, or a header with fewer than two brackets, throws here.
-                numRows = System.Convert.ToInt16(splitArray[3]);
-                numCells = System.Convert.ToInt16(splitArray[1]);
+                numCols = System.Convert.ToInt16(splitArray[3]);
+                numRows = System.Convert.ToInt16(splitArray[1]);
 
                 // The header line is still in line, so the loop checks it too. A header that
                 // contains "unsigned" or "x" ends the reading at once, before any data.
@@ -516,8 +516,8 @@ namespace GameStateManagement
 
             // Both arrays use the header's sizes. More values than fit make the indexing below
             // throw IndexOutOfRangeException.
-            int[,] backgroundArray = new int[numRows, numCells];
-            int[,] entityArray = new int[numRows, numCells];
+            int[,] backgroundArray = new int[numCols, numRows];
+            int[,] entityArray = new int[numCols, numRows];
 
 
             Boolean foundSecondArray = false;
@@ -554,13 +554,13 @@ namespace GameStateManagement
                     {
                         String k = numberArray[i].Trim();
                         // Values inside one brace group fill the first index. For example,
-                        // "{1,2,3}" writes [0,c], [1,c] and [2,c].
+                        // "{1,2,3}" writes [0,r], [1,r] and [2,r].
                         if (!foundSecondArray)
-                            backgroundArray[rows++, cols] = Int16.Parse(k);
+                            backgroundArray[cols++, rows] = Int16.Parse(k);
                         else
                         {
 
-                            entityArray[rows++, cols] = Int16.Parse(k);
+                            entityArray[cols++, rows] = Int16.Parse(k);
                         }
 
 
@@ -573,8 +573,8 @@ namespace GameStateManagement
                 // line runs on into the next line.
                 if (lines[currentLine].IndexOf('}') != -1)
                 {
-                    cols++;
-                    rows = 0;
+                    rows++;
+                    cols = 0;
                 }
 
             }
