@@ -235,16 +235,16 @@ namespace GameStateManagement.LevelStorage
             // slot after those filled below.
             tempEnemyCount = 0;
 
-            int[,] temp;
-            // TryGetValue leaves temp as null for an unknown stage name, and the GetLength call
+            int[,] tileMap;
+            // TryGetValue leaves tileMap as null for an unknown stage name, and the GetLength call
             // below then throws NullReferenceException.
-            ScreenManager.stageDictionary.TryGetValue(stageName, out temp);
-            int[,] temp2;
-            ScreenManager.stageDictionary.TryGetValue(stageName + "Enemy", out temp2);
+            ScreenManager.stageDictionary.TryGetValue(stageName, out tileMap);
+            int[,] enemyMap;
+            ScreenManager.stageDictionary.TryGetValue(stageName + "Enemy", out enemyMap);
             // Width and height come from the tile map; the enemy map is read with the same bounds,
             // so it must be at least as large in both dimensions.
-            width = temp.GetLength(0);
-            height = temp.GetLength(1);
+            width = tileMap.GetLength(0);
+            height = tileMap.GetLength(1);
             for (int i = 0; i < width; i++)
             {
                 for (int j = 0; j < height; j++)
@@ -253,13 +253,11 @@ namespace GameStateManagement.LevelStorage
                     {
                         // Map values are ints; they are turned into strings because the factory
                         // looks tiles up by string type.
-                        Entity currTile = LoadTile(temp[i, j] + "", i, j);
-                        tiles[i, j] = currTile;
+                        tiles[i, j] = LoadTile(tileMap[i, j] + "", i, j);
                     }
                     else
                     {
-                        Entity currTile = LoadTile("0", i, j);
-                        tiles[i, j] = currTile;
+                        tiles[i, j] = LoadTile("0", i, j);
                     }
                 }
             }
@@ -270,10 +268,9 @@ namespace GameStateManagement.LevelStorage
             {
                 for (int j = 0; j < height; j++)
                 {
-                    if (temp2[i, j] + "" != "0" && i < width && j < height)
+                    if (enemyMap[i, j] + "" != "0" && i < width && j < height)
                     {
-                        Enemy currEnemy = LoadEnemy(temp2[i, j] + "", i, j);
-                        enemies[k] = currEnemy;
+                        enemies[k] = LoadEnemy(enemyMap[i, j] + "", i, j);
                         k++;
                     }
                 }
