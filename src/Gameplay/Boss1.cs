@@ -234,8 +234,8 @@ namespace GameStateManagement.Gameplay
                         if (teeth[i] != null)
                         {
 
-                            Enemy left = level.entityFactory.getAvailableEnemy((teeth[i].Position / 64f), "180", level);
-                            Enemy right = level.entityFactory.getAvailableEnemy((teeth[i].Position / 64f), "180", level);
+                            Enemy left = level.entityFactory.getAvailableEnemy((teeth[i].Position / Global.TileWidth), "180", level);
+                            Enemy right = level.entityFactory.getAvailableEnemy((teeth[i].Position / Global.TileWidth), "180", level);
 
                             left.PathMove = left.LeftBreakPath; 
                             right.PathMove = right.RightBreakPath;
@@ -349,8 +349,8 @@ namespace GameStateManagement.Gameplay
                         for (int i = 0; i < 4; ++i)
                             if (teeth[i] != null)
                             {
-                                Enemy left = level.entityFactory.getAvailableEnemy((teeth[i].Position / 64f), "180", level);
-                                Enemy right = level.entityFactory.getAvailableEnemy((teeth[i].Position / 64f), "180", level);
+                                Enemy left = level.entityFactory.getAvailableEnemy((teeth[i].Position / Global.TileWidth), "180", level);
+                                Enemy right = level.entityFactory.getAvailableEnemy((teeth[i].Position / Global.TileWidth), "180", level);
 
                                 left.PathMove = left.LeftBreakPath; 
                                 right.PathMove = right.RightBreakPath; 

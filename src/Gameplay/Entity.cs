@@ -346,9 +346,9 @@ namespace GameStateManagement.Gameplay
                                     // Tile coordinates are pixel position divided by 64. The two
                                     // broken pieces are spawned one row up, in the column of this
                                     // spike and the one to its right.
-                                    Enemy first = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X / 64f, (this.position.Y / 64f) - 1), "BrokenSpike1", level);
+                                    Enemy first = level.entityFactory.getAvailableEnemy(new Vector2(this.position.X / Global.TileWidth, (this.position.Y / Global.TileHeight) - 1), "BrokenSpike1", level);
                                     first.texture = level.boss1Texture;
-                                    Enemy second = level.entityFactory.getAvailableEnemy(new Vector2((this.position.X / 64f) + 1, (this.position.Y / 64f) - 1), "BrokenSpike2", level);
+                                    Enemy second = level.entityFactory.getAvailableEnemy(new Vector2((this.position.X / Global.TileWidth) + 1, (this.position.Y / Global.TileHeight) - 1), "BrokenSpike2", level);
                                     second.texture = level.boss1Texture;
                                 }
                                 else if(((Enemy)this).enemyType == EnemyType.SpikeFallingBreakableBits) {

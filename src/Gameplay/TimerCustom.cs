@@ -57,8 +57,7 @@ namespace GameStateManagement.Gameplay
         {
             // 250 of 1000 gives 0.25. A maxMilliseconds of 0 gives NaN at 0 elapsed and Infinity
             // otherwise.
-            float curFrac = (float)currentMilliseconds / (float)maxMilliseconds;
-            return curFrac;
+            return (float)currentMilliseconds / maxMilliseconds;
         }
     }
 }

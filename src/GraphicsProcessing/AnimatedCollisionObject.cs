@@ -121,8 +121,7 @@ namespace GameStateManagement.GraphicsProcessing
             {
                 if (Color.A > 0)
                 {
-                    float tempNum = this.color.A + fadeAmount;
-                    color = new Color(this.color.R, this.color.G, this.color.B, (int)tempNum);
+                    color = new Color(this.color.R, this.color.G, this.color.B, (int)(this.color.A + fadeAmount));
                 }
             }
         }

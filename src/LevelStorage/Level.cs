@@ -1285,8 +1285,7 @@ namespace GameStateManagement.LevelStorage
             if (tiles[x, y] != null)
                 tiles[x, y].Visible = false;
             tiles[x, y] = null;
-            Entity convertedTile = entityFactory.getAvailableEntity(new Vector2(x, y), newType, this);
-            tiles[x, y] = convertedTile;
+            tiles[x, y] = entityFactory.getAvailableEntity(new Vector2(x, y), newType, this);
             tiles[x, y].SourceRectangle = tiles[x, y].CurrentAnimation.SourceRectangle;
         }
 
@@ -1400,11 +1399,9 @@ namespace GameStateManagement.LevelStorage
                         else
                         {
 
-                            // Despite the name, this is the enemy's rectangle, tested against the
-                            // player's.
-                            Rectangle playerBounds = enemies[i].BoundingRectangle;
+                            Rectangle enemyBounds = enemies[i].BoundingRectangle;
 
-                            if (playerBounds.Intersects(player.BoundingRectangle))
+                            if (enemyBounds.Intersects(player.BoundingRectangle))
                             {
                                 player.OnCollisionRedux(enemies[i], gameTime);
                             }
