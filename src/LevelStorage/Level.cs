@@ -484,10 +484,10 @@ namespace GameStateManagement.LevelStorage
 
                 String line = reader.ReadLine();
                 // Splitting "name[A][B]" on '[' and ']' puts A at index 1 and B at index 3, so A
-                // is the width and B the height.
+                // is the height and B the width.
                 String[] splits = line.Split(new char[] { '[', ']' });
-                levelHeight = Convert.ToInt16(splits[3]);
-                levelWidth = Convert.ToInt16(splits[1]);
+                levelWidth = Convert.ToInt16(splits[3]);
+                levelHeight = Convert.ToInt16(splits[1]);
 
                 while (line != null)
                 {
@@ -509,7 +509,7 @@ namespace GameStateManagement.LevelStorage
                     }
                 }
 
-                tiles = new Entity[levelHeight, levelWidth];
+                tiles = new Entity[levelWidth, levelHeight];
                 int i = 0;
                 int j = 0;
 
