@@ -210,7 +210,7 @@ namespace GameStateManagement.Tests
                 // The search for a free enemy wraps past the end of the pool.
                 Enemy last = factory.EnemyArray()[factory.EnemyArray().Count - 1];
                 last.Visible = true;
-                factory.TempEnemyCount = factory.EnemyArray().Count - 1;
+                factory.NextEnemySlot = factory.EnemyArray().Count - 1;
                 Assert.NotNull(factory.getAvailableEnemy());
 
                 Enemy block = factory.getAvailableEnemy(new Vector2(2, 2), "551", level);

@@ -24,12 +24,12 @@ namespace GameStateManagement.LevelStorage
         /// Cursor for where the next enemy search starts. It wraps modulo MAX_ENEMIES after each
         /// hit, so it stays in the range 0 to MAX_ENEMIES - 1.
         /// </summary>
-        int tempEnemyCount = 0;
+        int nextEnemySlot = 0;
         /// <summary>
         /// Cursor for where the next entity search starts. It goes up by one on each hit and is
-        /// never wrapped here. It only goes back down through the TempEntityCount setter.
+        /// never wrapped here. It only goes back down through the NextEntitySlot setter.
         /// </summary>
-        int tempEntityCount = 0;
+        int nextEntitySlot = 0;
         /// <summary>
         /// Read once, when the factory is built. Changing Global.entityPoolSize later does not
         /// resize an existing pool.
@@ -84,17 +84,17 @@ namespace GameStateManagement.LevelStorage
         // wrapping past the pool's end.
         public Enemy getAvailableEnemy()
         {
-            for (int n = 0, i = tempEnemyCount % enemyArray.Count; n < enemyArray.Count; n++, i = (i + 1) % enemyArray.Count)
+            for (int n = 0, i = nextEnemySlot % enemyArray.Count; n < enemyArray.Count; n++, i = (i + 1) % enemyArray.Count)
             {
                 // Keeps the cursor in range if it was set from outside to a value at or above the
                 // pool size.
-                tempEnemyCount = tempEnemyCount % enemyArray.Count;
+                nextEnemySlot = nextEnemySlot % enemyArray.Count;
                 if (!(enemyArray[i].Visible))
                 {
                     // The cursor moves one step past its old value, not to just past slot i. If
                     // earlier free slots were skipped, the next search can start before i.
-                    tempEnemyCount++;
-                    tempEnemyCount = tempEnemyCount % MAX_ENEMIES;
+                    nextEnemySlot++;
+                    nextEnemySlot = nextEnemySlot % MAX_ENEMIES;
                     // Marking the slot visible here is what takes it out of the pool.
                     // makeInvisible puts it back.
                     enemyArray[i].Visible = true;
@@ -149,13 +149,13 @@ namespace GameStateManagement.LevelStorage
         // wrapping past the pool's end.
         public Entity getAvailableEntity()
         {
-            for (int n = 0, i = tempEntityCount % entityArray.Count; n < entityArray.Count; n++, i = (i + 1) % entityArray.Count)
+            for (int n = 0, i = nextEntitySlot % entityArray.Count; n < entityArray.Count; n++, i = (i + 1) % entityArray.Count)
             {
                 if (!(entityArray[i].Visible))
                 {
                     // The cursor advances by one per hit no matter which slot matched; the search
                     // above wraps it into the pool.
-                    tempEntityCount++;
+                    nextEntitySlot++;
                     entityArray[i].Scale = Vector2.One;
                     entityArray[i].RotateAmount = 0;
                     entityArray[i].Rotation = 0;
@@ -1505,16 +1505,16 @@ namespace GameStateManagement.LevelStorage
         /// Lets callers move the search cursor, for example back to 0 when a level reloads. A value
         /// past the end makes the entity search find nothing.
         /// </summary>
-        public int TempEnemyCount
+        public int NextEnemySlot
         {
-            get { return tempEnemyCount; }
-            set { tempEnemyCount = value; }
+            get { return nextEnemySlot; }
+            set { nextEnemySlot = value; }
         }
 
-        public int TempEntityCount
+        public int NextEntitySlot
         {
-            get { return tempEntityCount; }
-            set { tempEntityCount = value; }
+            get { return nextEntitySlot; }
+            set { nextEntitySlot = value; }
         }
 
         /// <summary>

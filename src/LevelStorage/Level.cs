@@ -66,7 +66,7 @@ namespace GameStateManagement.LevelStorage
 
         private Color color = Color.White;
 
-        int tempEnemyCount = 0;
+        int nextEnemySlot = 0;
         private Vector2 start;
         private int MAX_ENEMIES = Global.enemyCount;
         private Point exit = InvalidPosition;
@@ -180,7 +180,7 @@ namespace GameStateManagement.LevelStorage
         public void makeAllEntitiesAvailable()
         {
             // Resetting the count makes the factory search its pool from the start.
-            entityFactory.TempEntityCount = 0;
+            entityFactory.NextEntitySlot = 0;
             List<Entity> listy = entityFactory.EntityArray();
             for (int i = 0; i < listy.Count; i++)
             {
@@ -200,7 +200,7 @@ namespace GameStateManagement.LevelStorage
         /// </summary>
         public void makeAllEnemiesAvailable()
         {
-            entityFactory.TempEnemyCount = 0;
+            entityFactory.NextEnemySlot = 0;
             List<Enemy> listy = entityFactory.EnemyArray();
             for (int i = 0; i < listy.Count; i++)
             {
@@ -233,7 +233,7 @@ namespace GameStateManagement.LevelStorage
 
             // New enemies from addEnemyToEnemies search from slot 0 again, finding the first null
             // slot after those filled below.
-            tempEnemyCount = 0;
+            nextEnemySlot = 0;
 
             int[,] tileMap;
             // TryGetValue leaves tileMap as null for an unknown stage name, and the GetLength call
@@ -1581,21 +1581,21 @@ namespace GameStateManagement.LevelStorage
         {
             // Near the end of the array the search restarts from 0. If no free slot exists from
             // the start index to the end, nothing is added.
-            if (tempEnemyCount >= MAX_ENEMIES - 1)
-                tempEnemyCount = 0;
+            if (nextEnemySlot >= MAX_ENEMIES - 1)
+                nextEnemySlot = 0;
 
-            for (int i = tempEnemyCount; i < enemies.Length; i++)
+            for (int i = nextEnemySlot; i < enemies.Length; i++)
             {
                 if (enemies[i] == null)
                 {
-                    tempEnemyCount = i;
+                    nextEnemySlot = i;
                     enemies[i] = bullet;
                     enemies[i].Visible = true;
                     return;
                 }
                 if (!enemies[i].Visible)
                 {
-                    tempEnemyCount = i;
+                    nextEnemySlot = i;
                     enemies[i] = bullet;
                     enemies[i].Visible = true;
                     return;
