@@ -143,7 +143,7 @@ namespace GameStateManagement.LevelStorage
             layers[7] = Content.Load<Texture2D>("Backgrounds/Section4");
             layers[8] = Content.Load<Texture2D>("Backgrounds/Section5");
             layers[9] = Content.Load<Texture2D>("Backgrounds/space");
-            // Hearts and tileSheet are both cut from the same tile sheet.
+            // heartTexture and tileSheet load the same tile sheet.
             heartTexture = content.Load<Texture2D>("TileSheets/tilesVersion12");
 
             whiteTransition = content.Load<Texture2D>("whiteTransition");
@@ -1300,7 +1300,7 @@ namespace GameStateManagement.LevelStorage
             //since the tiles are being treated as one tileSheet.
             //Frameless Tiles (unless they are water) will have their source rect
             //static.
-            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
+            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);
             //shift in terms of NORMAL tilesize.
             Vector2 shift = GameStateManagement.GraphicsProcessing.Camera.offSet;
             // Camera offSet grows more negative as the view moves, so its absolute value over the
@@ -1510,7 +1510,7 @@ namespace GameStateManagement.LevelStorage
         /// </summary>
         private void DrawTiles(SpriteBatch spriteBatch)
         {
-            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);//number of needed rows/columns, be it partial or not.
+            Vector2 tileSize = new Vector2(Global.TileWidth, Global.TileHeight);
             Vector2 shift = GameStateManagement.GraphicsProcessing.Camera.offSet;
             int leftColumnToUpdate = System.Math.Abs((int)(shift.X / Global.TileWidth));
             int rightColumnToUpdate = leftColumnToUpdate + 22;
